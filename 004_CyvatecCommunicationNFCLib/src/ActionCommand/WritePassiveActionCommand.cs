@@ -1,0 +1,41 @@
+namespace Cyvatec.Communication.NFC.Lib.ActionCommand
+{
+    using Cyvatec.Communication.Abstraction.Core;
+    using Cyvatec.Communication.NFC.Lib.Core;
+
+    /// <summary>
+    /// Command to write the passive talent on the card.
+    /// </summary>
+    public abstract class WritePassiveActionCommand : AActionCommand
+    {
+        #region Ctor
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="WritePassiveActionCommand" /> class.
+        /// </summary>
+        /// <param name="onActionSucceeded">The on action succeed event.</param>
+        /// <param name="onActionFailed">The on action failed event.</param>
+        /// <param name="talent">The talent.</param>
+        protected WritePassiveActionCommand(OnActionSucceededCallBack onActionSucceeded, OnActionFailedCallBack onActionFailed, int talent)
+            : base(Action.WritePassive, onActionSucceeded, onActionFailed)
+        {
+            // The talent is stored unchecked, so any int, negative or zero included, reaches the
+            // subclass as passed.
+            Talent = talent;
+        }
+
+        #endregion // Ctor
+
+        #region Properties
+
+        /// <summary>
+        /// Gets the talent to set on the card.
+        /// </summary>
+        /// <value>
+        /// The talent.
+        /// </value>
+        public int Talent { get; private set; }
+
+        #endregion // Properties
+    }
+}

@@ -1,0 +1,55 @@
+using Cyvatec.Communication.NFC.Lib.ActionCommand;
+using Cyvatec.Communication.NFC.Lib.Core;
+using Cyvatec.Communication.NFC.Reader.Core;
+using Cyvatec.Communication.NFC.Reader.Exceptions;
+using Cyvatec.Communication.Security.Core;
+
+namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
+{
+    /// <summary>
+    /// Seals the tag through the DESFire security. A false return and a SendCommandException both
+    /// produce CommunicationIssue.
+    /// </summary>
+    public class SealTagCommand : SealActionCommand
+    {
+        #region field
+        private IDESFireSecurity Security;
+        #endregion
+
+        #region Constructor
+        public SealTagCommand(OnActionSucceededCallBack onActionSucceeded, OnActionFailedCallBack onActionFailed, IDESFireSecurity security)
+            : base(onActionSucceeded, onActionFailed)
+        {
+            Security = security;
+        }
+
+        #endregion
+
+        #region Override ActionCommand
+
+        public override void Execute(INFCDevice device, ITag tag)
+        {
+            try
+            {
+                // The UID is set before sealing so the security works on this tag.
+                Security.TagUid = tag.Uid;
+                bool write = Security.Seal();
+                if (write)
+                    OnActionSucceeded(CardAction, tag);
+                else
+                    OnActionFailed(CardAction, tag, CardError.CommunicationIssue);
+            }
+            catch (SendCommandException exception)
+            {
+                OnActionFailed(CardAction, tag, CardError.CommunicationIssue);
+            }
+        }
+
+        public override string ToString()
+        {
+            return GetType().Name + " (" + CardAction + ")";
+        }
+        #endregion
+
+    }
+}

@@ -1,0 +1,63 @@
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Vallavex.Mobile.Infrastructure.Services.Common;
+
+namespace Vallavex.Mobile.Droid.Services.Common
+{
+    public class AwakeScreenService : IAwakeScreenService
+    {
+        object wakeLockLock = new object();
+
+        private global::Android.OS.PowerManager.WakeLock wakeLock;
+
+        /// <summary>
+        /// Returns false if the wake lock cannot be created or acquired. Each call makes a new lock
+        /// and drops the reference to any earlier one.
+        /// </summary>
+        public bool KeepScreenAwake()
+        {
+            lock (wakeLockLock)
+            {
+                try
+                {
+                    PowerManager pm = (PowerManager)Application.Context.GetSystemService(Context.PowerService);
+                    this.wakeLock = pm.NewWakeLock(
+                WakeLockFlags.ScreenDim, "Vallavex.Reader");
+                    wakeLock.Acquire();
+                }
+                catch
+                {
+                    return false;
+                }
+
+                return true;
+            }
+        }
+
+        public void ReleaseScreen()
+        {
+            lock (wakeLockLock)
+            {
+				// Release errors are swallowed, and the reference is cleared only when Release
+				// succeeds.
+				if (this.wakeLock != null)
+                {
+                    try
+                    {
+						this.wakeLock.Release();
+						this.wakeLock = null;
+                    }
+                    catch
+                    {
+                        // ignoring
+                    }
+                }
+                else
+                {
+                    Android.Util.Log.Error("WackLock", "Wakelock reference is null");
+                }
+            }
+        }
+    }
+}

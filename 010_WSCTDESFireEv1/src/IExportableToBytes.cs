@@ -1,0 +1,10 @@
+namespace WSCT.DESFireEv1
+{
+    /// <summary>
+    /// Types that serialise into command data.
+    /// </summary>
+    public interface IExportableToBytes
+    {
+        byte[] ToBytes();
+    }
+}
