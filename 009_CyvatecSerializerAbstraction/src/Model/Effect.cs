@@ -44,7 +44,7 @@ namespace Cyvatec.Serializer.Abstraction.Model
 
         public Expression Expression { get; private set; }
 
-        public int Size => 4 + Utils.Padding8(this.ExpressionSize);
+        public int Size => 5 + Utils.Padding8(this.ExpressionSize);
 
         public byte TargetParameter { get; private set; }
 
