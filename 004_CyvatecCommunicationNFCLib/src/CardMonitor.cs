@@ -70,7 +70,7 @@ namespace Cyvatec.Communication.NFC.Lib
 			{
 				case ETagTypes.DESFire:
 					return new DESFire(uid);
-				case ETagTypes.MifareUltrlight:
+				case ETagTypes.NTag:
 					return new MfUltralight(uid);
 				default:
 					throw new UnknownTagTypeException();

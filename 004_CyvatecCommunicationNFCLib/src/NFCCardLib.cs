@@ -11,6 +11,8 @@ using Cyvatec.Communication.NFC.Lib.AppManager;
 using Cyvatec.Communication.NFC.Lib.Core;
 using Cyvatec.Communication.NFC.Lib.AppManager.TagsApp;
 using Cyvatec.Communication.Security.Core;
+using Cyvatec.Communication.Abstraction.Core;
+using Cyvatec.Communication.Abstraction.Event;
 
 namespace Cyvatec.Communication.NFC.Lib
 {
@@ -18,7 +20,7 @@ namespace Cyvatec.Communication.NFC.Lib
 	/// Links AppsManager and NFCAdapter. It holds at most one pending action, runs it when a card
 	/// is detected, and turns app success or failure into update or receive events.
 	/// </summary>
-	public class NFCCardLib
+	public class NFCCardLib : ICardTransmitter
 	{
 
 		public NFCAdapter Adapter { get; private set; }
@@ -47,39 +49,41 @@ namespace Cyvatec.Communication.NFC.Lib
 		{
 			switch (e.Action)
 			{
-				case Abstraction.Core.Action.ASK_FOR_UPDATE:
-                case Abstraction.Core.Action.UPDATE_RATES:
-                case Abstraction.Core.Action.UPDATE_LEVEL:
-                case Abstraction.Core.Action.UPDATE_VALIDITY:
-                case Abstraction.Core.Action.UPDATE_CLASS:
-                case Abstraction.Core.Action.START_NEW_TERMINAL:
-                case Abstraction.Core.Action.END_NEW_TERMINAL:
-                case Abstraction.Core.Action.PASS_COORDINATES:
-                case Abstraction.Core.Action.PASS_LINE:
-                case Abstraction.Core.Action.NEW_TERMINAL_AUTHENTICATE:
-                case Abstraction.Core.Action.TICKET_STARTING_STAGE_START_BUYING:
-                case Abstraction.Core.Action.TICKET_FIRST_STAGE_PAY_START:
-                case Abstraction.Core.Action.TICKET_SECOND_STAGE_PAY_START:
-                case Abstraction.Core.Action.TICKET_SUBSCRIPTION_SIGNATURE_AND_USER_INFORMATION_TRANSMISSION:
-                case Abstraction.Core.Action.TICKET_FINAL_STAGE_CARD_UPDATE_AND_SIGNATURE_TRANSMISSION:
-                case Abstraction.Core.Action.UPDATE_ALL:
+				case Abstraction.Core.Action.WRITE_NAME:
+				case Abstraction.Core.Action.AUGMENT_EXP:
+				case Abstraction.Core.Action.RESET_EXP:
+				case Abstraction.Core.Action.PERSO_CARD:
+				case Abstraction.Core.Action.FORMAT_CARD:
+				case Abstraction.Core.Action.WRITE_CARD:
+				case Abstraction.Core.Action.UPDATE_CARD:
+				case Abstraction.Core.Action.WRITE_AUTH:
+				case Abstraction.Core.Action.READ_AUTH:
+				case Abstraction.Core.Action.READ_AND_PERSO:
+				case Abstraction.Core.Action.SET_SKIN:
+				case Abstraction.Core.Action.ADD_SKIN:
+				case Abstraction.Core.Action.REMOVE_RELIC:
+				case Abstraction.Core.Action.ADD_RELIC:
+				case Abstraction.Core.Action.WRITE_PASSIVE:
+				case Abstraction.Core.Action.WRITE_ACTIVE:
+				case Abstraction.Core.Action.REMOVE_TRAIT:
+				case Abstraction.Core.Action.SEAL:
+				case Abstraction.Core.Action.UNSEAL:
+				case Abstraction.Core.Action.ADD_TRAIT:
+				case Abstraction.Core.Action.AUGMENT_LEVEL:
+				case Abstraction.Core.Action.SET_FACTION:
                     UpdatingFailed?.Invoke(this, new Abstraction.Event.UpdatingFailedEventArgs(e.Action, e.Error));
 					break;
-				case Abstraction.Core.Action.GET_TICKETS:
-				case Abstraction.Core.Action.ASK_STORED:
+				case Abstraction.Core.Action.READ_NAME:
+				case Abstraction.Core.Action.READ_EXP:
+				case Abstraction.Core.Action.READ_CARD:
+				case Abstraction.Core.Action.ACTIVE_SKIN:
+				case Abstraction.Core.Action.GET_SKINS:
+				case Abstraction.Core.Action.GET_RELICS:
+				case Abstraction.Core.Action.READ_PASSIVE:
+				case Abstraction.Core.Action.GET_TRAITS:
+				case Abstraction.Core.Action.IS_SEALED:
+				case Abstraction.Core.Action.GET_FACTION:
 				case Abstraction.Core.Action.GET_LEVEL:
-				case Abstraction.Core.Action.GET_CLASS:
-				case Abstraction.Core.Action.GET_ALL:
-				case Abstraction.Core.Action.ASK_FOR_NEW_TERMINAL:
-				case Abstraction.Core.Action.END_TERMINAL:
-				case Abstraction.Core.Action.PASS_CALCULATE_PRICE:
-				case Abstraction.Core.Action.PASS_BIKE_RENTAL:
-				case Abstraction.Core.Action.PASS_BIKE_RETURN:
-				case Abstraction.Core.Action.TICKET_STARTING_STAGE_GET_BUYING_ESTIMATION:
-				case Abstraction.Core.Action.TICKET_FIRST_STAGE_ASK_SIGNATURE:
-				case Abstraction.Core.Action.TICKET_SECOND_STAGE_ASK_SIGNATURE:
-				case Abstraction.Core.Action.TICKET_SUBSCRIPTION_GET_USER_INFORMATION:
-				case Abstraction.Core.Action.TICKET_FINAL_STAGE_CARD_UPDATE:
 					ReceivingFailed?.Invoke(this, new Abstraction.Event.ReceivingFailedEventArgs(e.Action, e.Error));
 					break;
 			}
@@ -93,41 +97,43 @@ namespace Cyvatec.Communication.NFC.Lib
 		{
 			switch (e.Action)
 			{
-				case Abstraction.Core.Action.ASK_FOR_UPDATE:
-                case Abstraction.Core.Action.UPDATE_RATES:
-                case Abstraction.Core.Action.UPDATE_LEVEL:
-                case Abstraction.Core.Action.UPDATE_VALIDITY:
-                case Abstraction.Core.Action.UPDATE_CLASS:
-                case Abstraction.Core.Action.START_NEW_TERMINAL:
-                case Abstraction.Core.Action.END_NEW_TERMINAL:
-                case Abstraction.Core.Action.PASS_COORDINATES:
-                case Abstraction.Core.Action.PASS_LINE:
-                case Abstraction.Core.Action.NEW_TERMINAL_AUTHENTICATE:
-                case Abstraction.Core.Action.TICKET_STARTING_STAGE_START_BUYING:
-                case Abstraction.Core.Action.TICKET_FIRST_STAGE_PAY_START:
-                case Abstraction.Core.Action.TICKET_SECOND_STAGE_PAY_START:
-                case Abstraction.Core.Action.TICKET_SUBSCRIPTION_SIGNATURE_AND_USER_INFORMATION_TRANSMISSION:
-                case Abstraction.Core.Action.TICKET_FINAL_STAGE_CARD_UPDATE_AND_SIGNATURE_TRANSMISSION:
-                case Abstraction.Core.Action.UPDATE_ALL:
+				case Abstraction.Core.Action.WRITE_NAME:
+				case Abstraction.Core.Action.AUGMENT_EXP:
+				case Abstraction.Core.Action.RESET_EXP:
+				case Abstraction.Core.Action.PERSO_CARD:
+				case Abstraction.Core.Action.FORMAT_CARD:
+				case Abstraction.Core.Action.WRITE_CARD:
+				case Abstraction.Core.Action.UPDATE_CARD:
+				case Abstraction.Core.Action.WRITE_AUTH:
+				case Abstraction.Core.Action.READ_AUTH:
+				case Abstraction.Core.Action.READ_AND_PERSO:
+				case Abstraction.Core.Action.SET_SKIN:
+				case Abstraction.Core.Action.ADD_SKIN:
+				case Abstraction.Core.Action.REMOVE_RELIC:
+				case Abstraction.Core.Action.ADD_RELIC:
+				case Abstraction.Core.Action.WRITE_PASSIVE:
+				case Abstraction.Core.Action.WRITE_ACTIVE:
+				case Abstraction.Core.Action.REMOVE_TRAIT:
+				case Abstraction.Core.Action.SEAL:
+				case Abstraction.Core.Action.UNSEAL:
+				case Abstraction.Core.Action.ADD_TRAIT:
+				case Abstraction.Core.Action.AUGMENT_LEVEL:
+				case Abstraction.Core.Action.SET_FACTION:
                     // Updated passes on the AppsManager's sender; the other three events send this
                     // library.
                     Updated?.Invoke(sender, new Abstraction.Event.UpdatedEventArgs(e.Action));
 					break;
-				case Abstraction.Core.Action.GET_TICKETS:
-				case Abstraction.Core.Action.ASK_STORED:
+				case Abstraction.Core.Action.READ_NAME:
+				case Abstraction.Core.Action.READ_EXP:
+				case Abstraction.Core.Action.READ_CARD:
+				case Abstraction.Core.Action.ACTIVE_SKIN:
+				case Abstraction.Core.Action.GET_SKINS:
+				case Abstraction.Core.Action.GET_RELICS:
+				case Abstraction.Core.Action.READ_PASSIVE:
+				case Abstraction.Core.Action.GET_TRAITS:
+				case Abstraction.Core.Action.IS_SEALED:
+				case Abstraction.Core.Action.GET_FACTION:
 				case Abstraction.Core.Action.GET_LEVEL:
-				case Abstraction.Core.Action.GET_CLASS:
-				case Abstraction.Core.Action.GET_ALL:
-				case Abstraction.Core.Action.ASK_FOR_NEW_TERMINAL:
-				case Abstraction.Core.Action.END_TERMINAL:
-				case Abstraction.Core.Action.PASS_CALCULATE_PRICE:
-				case Abstraction.Core.Action.PASS_BIKE_RENTAL:
-				case Abstraction.Core.Action.PASS_BIKE_RETURN:
-				case Abstraction.Core.Action.TICKET_STARTING_STAGE_GET_BUYING_ESTIMATION:
-				case Abstraction.Core.Action.TICKET_FIRST_STAGE_ASK_SIGNATURE:
-				case Abstraction.Core.Action.TICKET_SECOND_STAGE_ASK_SIGNATURE:
-				case Abstraction.Core.Action.TICKET_SUBSCRIPTION_GET_USER_INFORMATION:
-				case Abstraction.Core.Action.TICKET_FINAL_STAGE_CARD_UPDATE:
 					// The card payload is parsed as TLV here, so a read action is expected to
 					// leave e.Tag and its Payload set.
 					Received?.Invoke(this, new Abstraction.Event.ReceivingEventArgs(new Cyvatec.Serializer.TLV.TLV(e.Tag.Payload), e.Tag.Uid, e.Action));
@@ -152,12 +158,14 @@ namespace Cyvatec.Communication.NFC.Lib
 
 		private void CardLost_Handler(object sender, RemovedTagEventArgs e)
 		{
+			CardLost?.Invoke(this, new RemovedCardEventArgs());
 			// Removing the card cancels whatever is pending, whether or not it has run.
 			UnsubscribePendingAction();
 		}
 
 		private void CardDetected_Handler(NFCAdapter sender, NewTagEventArgs e)
 		{
+			CardDetected?.Invoke(this, new NewCardEventArgs(e.Reader.Name));
 			// A card detected with nothing pending is ignored.
 			if(PendingAction != null)
 			{
@@ -181,6 +189,8 @@ namespace Cyvatec.Communication.NFC.Lib
 			// when readers are lost under auto initialization.
 			this.Adapter.CardDetected += CardDetected_Handler;
 			this.Adapter.CardLost += CardLost_Handler;
+			this.Adapter.DeviceReady += (s, e) => ProviderReady?.Invoke(this, new ProviderReadyEventArgs(e.Device));
+			this.Adapter.DeviceNotReady += (s, e) => ProviderNotReady?.Invoke(this, EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -258,6 +268,14 @@ namespace Cyvatec.Communication.NFC.Lib
 		/// </summary>
 		public event EventHandler<Abstraction.Event.UpdatingFailedEventArgs> UpdatingFailed;
 
+		public event EventHandler ProviderNotReady;
+
+		public event EventHandler<ProviderReadyEventArgs> ProviderReady;
+
+		public event EventHandler<NewCardEventArgs> CardDetected;
+
+		public event EventHandler<RemovedCardEventArgs> CardLost;
+
 		#endregion
 
 		/// <summary>
@@ -302,6 +320,45 @@ namespace Cyvatec.Communication.NFC.Lib
 			else
 				return false;
 		}
+
+		#region ICardTransmitter
+
+		public bool Listening { get => Adapter.Listening; set => Adapter.Listening = value; }
+
+		public void AutoInitialize() => Adapter.AutoInitialize();
+		public void Release() => Adapter.Release();
+		public void ListeningOn() => Adapter.Listening = true;
+		public void ListeningOff() => Adapter.Listening = false;
+
+		public void Auth() => ApplicationsManager.Auth();
+		public void Format() => ApplicationsManager.Format();
+		public void GetActiveSkin() => ApplicationsManager.GetActiveSkin();
+		public void GetFaction() => ApplicationsManager.GetFaction();
+		public void SetFaction(int faction) => ApplicationsManager.SetFaction(faction);
+		public void GetLevel() => ApplicationsManager.GetLevel();
+		public void GetRelics() => ApplicationsManager.GetRelics();
+		public void GetSkins() => ApplicationsManager.GetSkins();
+		public void GetTraits() => ApplicationsManager.GetTraits();
+		public void ReadExp() => ApplicationsManager.ReadExp();
+		public void ReadName() => ApplicationsManager.ReadName();
+		public void ReadActive() => ApplicationsManager.Read();
+		public void ReadPassive() => ApplicationsManager.ReadPassive();
+		public void AddRelic(int edition, int id, byte slot) => ApplicationsManager.AddRelic(edition, id, slot);
+		public void AddSkin(int id, bool active = true) => ApplicationsManager.AddSkin(id, active);
+		public void AddTrait(int edition, int id, byte slot) => ApplicationsManager.AddTrait(edition, id, slot);
+		public void RemoveRelic(byte slot) => ApplicationsManager.RemoveRelic(slot);
+		public void RemoveTrait(byte slot) => ApplicationsManager.RemoveTrait(slot);
+		public void ResetExp() => ApplicationsManager.ResetExp();
+		public void SetActiveSkin(byte slot) => ApplicationsManager.SetActiveSkin(slot);
+		public void AugmentLevel() => ApplicationsManager.AugmentLevel();
+		public void Personnalize() => ApplicationsManager.Personnalize();
+		public void WriteActive(int talent) => ApplicationsManager.WriteActive(talent);
+		public void WriteAuth() => ApplicationsManager.WriteAuth();
+		public void WriteName(string name) => ApplicationsManager.WriteName(name);
+		public void WritePassive(int talent) => ApplicationsManager.WritePassive(talent);
+		public void WriteCard() => ApplicationsManager.WriteCard();
+
+		#endregion
 
 	}
 }

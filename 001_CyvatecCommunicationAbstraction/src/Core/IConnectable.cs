@@ -90,7 +90,8 @@ namespace Cyvatec.Communication.Abstraction.Core
         FILE_UNCOMPLETE,
         UNCERTIFIED,
         ALREADY_PERSO,
-        BAD_REQUEST
+        BAD_REQUEST,
+        SECURITY
     }
     public interface ICardProvider
     {

@@ -17,7 +17,7 @@ namespace Cyvatec.Communication.NFC.Lib.ActionCommand
         /// <param name="onActionSucceeded">The on action succeed event.</param>
         /// <param name="onActionFailed">The on action failed event.</param>
         protected AddRelicActionCommand(OnActionSucceededCallBack onActionSucceeded, OnActionFailedCallBack onActionFailed, int edition, int id, byte slot)
-            : base(Action.AddRelic, onActionSucceeded, onActionFailed)
+            : base(Action.ADD_RELIC, onActionSucceeded, onActionFailed)
         {
             // Edition, Id and Slot are stored as given, with no range check. The byte type bounds
             // Slot to 0–255 but not to the slots a card actually holds.

@@ -16,7 +16,7 @@ namespace Cyvatec.Communication.NFC.Lib.ActionCommand
         /// <param name="onActionSucceeded">The on action succeed event.</param>
         /// <param name="onActionFailed">The on action failed event.</param>
         protected AddSkinActionCommand(OnActionSucceededCallBack onActionSucceeded, OnActionFailedCallBack onActionFailed, int id, bool active = true)
-            : base(Action.AddSkin, onActionSucceeded, onActionFailed)
+            : base(Action.ADD_SKIN, onActionSucceeded, onActionFailed)
         {
             // Id is stored unchecked, with any int value accepted.
             Id = id;

@@ -16,7 +16,7 @@ namespace Cyvatec.Communication.NFC.Lib.ActionCommand
         /// <param name="onActionSuccess">The on action succeed event.</param>
         /// <param name="onActionFailed">The on action failed event.</param>
         protected AddTraitActionCommand(OnActionSucceededCallBack onActionSuccess, OnActionFailedCallBack onActionFailed, int edition, int id, byte slot)
-            : base(Action.AddTrait, onActionSuccess, onActionFailed)
+            : base(Action.ADD_TRAIT, onActionSuccess, onActionFailed)
         {
             // Edition, Id and Slot are stored as given, with no range check. The byte type bounds
             // Slot to 0–255 but not to the card's trait slots.

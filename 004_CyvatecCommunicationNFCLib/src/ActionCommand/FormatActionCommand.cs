@@ -16,7 +16,7 @@ namespace Cyvatec.Communication.NFC.Lib.ActionCommand
         /// <param name="onActionSucceeded">The on action succeed event.</param>
         /// <param name="onActionFailed">The on action failed event.</param>
         protected FormatActionCommand(OnActionSucceededCallBack onActionSucceeded, OnActionFailedCallBack onActionFailed)
-            : base(Action.Format, onActionSucceeded, onActionFailed)
+            : base(Action.FORMAT_CARD, onActionSucceeded, onActionFailed)
         {
         }
 

@@ -16,7 +16,7 @@ namespace Cyvatec.Communication.NFC.Lib.ActionCommand
         /// <param name="onActionSuccess">The on action succeed event.</param>
         /// <param name="onActionFailed">The on action failed event.</param>
         protected GetFactionActionCommand(OnActionSucceededCallBack onActionSuccess, OnActionFailedCallBack onActionFailed)
-            : base(Action.GetFaction, onActionSuccess, onActionFailed)
+            : base(Action.GET_FACTION, onActionSuccess, onActionFailed)
         {
         }
 

@@ -16,7 +16,7 @@ namespace Cyvatec.Communication.NFC.Lib.ActionCommand
         /// <param name="onActionSucceeded">The on action succeed event.</param>
         /// <param name="onActionFailed">The on action failed event.</param>
         protected PersonnalizeActionCommand(OnActionSucceededCallBack onActionSucceeded, OnActionFailedCallBack onActionFailed)
-            : base(Action.Personnalize, onActionSucceeded, onActionFailed)
+            : base(Action.PERSO_CARD, onActionSucceeded, onActionFailed)
         {
         }
 

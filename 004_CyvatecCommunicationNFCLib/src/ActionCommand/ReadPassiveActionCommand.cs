@@ -16,7 +16,7 @@ namespace Cyvatec.Communication.NFC.Lib.ActionCommand
         /// <param name="onActionSucceeded">The on action succeed event.</param>
         /// <param name="onActionFailed">The on action failed event.</param>
         protected ReadPassiveActionCommand(OnActionSucceededCallBack onActionSucceeded, OnActionFailedCallBack onActionFailed)
-            : base(Action.ReadPassive, onActionSucceeded, onActionFailed)
+            : base(Action.READ_PASSIVE, onActionSucceeded, onActionFailed)
         {
         }
 

@@ -16,7 +16,7 @@ namespace Cyvatec.Communication.NFC.Lib.ActionCommand
         /// <param name="onActionSucceeded">The on action succeed event.</param>
         /// <param name="onActionFailed">The on action failed event.</param>
         protected RemoveRelicActionCommand(OnActionSucceededCallBack onActionSucceeded, OnActionFailedCallBack onActionFailed, byte slot)
-            : base(Action.RemoveRelic, onActionSucceeded, onActionFailed)
+            : base(Action.REMOVE_RELIC, onActionSucceeded, onActionFailed)
         {
             // The slot is stored as given. The byte type bounds it to 0–255, and it is not checked
             // against the card's slot count here.

@@ -16,7 +16,7 @@ namespace Cyvatec.Communication.NFC.Lib.ActionCommand
         /// <param name="onActionSucceeded">The on action succeed event.</param>
         /// <param name="onActionFailed">The on action failed event.</param>
         public RemoveTraitActionCommand(OnActionSucceededCallBack onActionSucceeded, OnActionFailedCallBack onActionFailed, byte slot)
-            : base(Action.RemoveTrait, onActionSucceeded, onActionFailed)
+            : base(Action.REMOVE_TRAIT, onActionSucceeded, onActionFailed)
         {
             // The slot is stored as given. The byte type bounds it to 0–255, and it is not checked
             // against the card's slot count here.

@@ -16,7 +16,7 @@ namespace Cyvatec.Communication.NFC.Lib.ActionCommand
         /// <param name="onActionSucceeded">The on action succeed event.</param>
         /// <param name="onActionFailed">The on action failed event.</param>
         protected SetActiveSkinActionCommand(OnActionSucceededCallBack onActionSucceeded, OnActionFailedCallBack onActionFailed, byte id)
-            : base(Action.SelectSkin, onActionSucceeded, onActionFailed)
+            : base(Action.SET_SKIN, onActionSucceeded, onActionFailed)
         {
             // Id is a byte, so this command can select only skin ids 0–255, while AddSkin takes an
             // int id.

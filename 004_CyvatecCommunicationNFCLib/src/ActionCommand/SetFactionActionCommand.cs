@@ -17,7 +17,7 @@ namespace Cyvatec.Communication.NFC.Lib.ActionCommand
         /// <param name="onActionFailed">The on action failed event.</param>
         /// <param name="faction">The faction.</param>
         protected SetFactionActionCommand(OnActionSucceededCallBack onActionSucceeded, OnActionFailedCallBack onActionFailed, int faction)
-            : base(Action.SetFaction, onActionSucceeded, onActionFailed)
+            : base(Action.SET_FACTION, onActionSucceeded, onActionFailed)
         {
             // The faction is stored unchecked, so any int, negative or zero included, reaches the
             // subclass as passed.

@@ -17,7 +17,7 @@ namespace Cyvatec.Communication.NFC.Lib.ActionCommand
         /// <param name="onActionFailed">The on action failed event.</param>
         /// <param name="talent">The talent.</param>
         protected WriteActiveActionCommand(OnActionSucceededCallBack onActionSucceeded, OnActionFailedCallBack onActionFailed, int talent)
-            : base(Action.WriteActive, onActionSucceeded, onActionFailed)
+            : base(Action.WRITE_ACTIVE, onActionSucceeded, onActionFailed)
         {
             // The talent is stored unchecked, so any int, negative included, reaches the subclass
             // as passed.

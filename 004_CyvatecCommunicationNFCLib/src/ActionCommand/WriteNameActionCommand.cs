@@ -16,7 +16,7 @@ namespace Cyvatec.Communication.NFC.Lib.ActionCommand
         /// <param name="onActionSucceeded">The on action succeed event.</param>
         /// <param name="onActionFailed">The on action failed event.</param>
         protected WriteNameActionCommand(OnActionSucceededCallBack onActionSucceeded, OnActionFailedCallBack onActionFailed, string name)
-            : base(Action.WriteName, onActionSucceeded, onActionFailed)
+            : base(Action.WRITE_NAME, onActionSucceeded, onActionFailed)
         {
             // The name is stored as given. Null and empty are accepted, and no length limit or
             // encoding is applied here.

@@ -1,5 +1,3 @@
-using Cyvatec.Communication.NFC.Lib.Secured;
-
 namespace Cyvatec.Communication.NFC.Lib.Applications
 {
     public class ChampionApplication : IApplication

@@ -1,7 +1,6 @@
 using Cyvatec.Communication.Abstraction.Core;
 using Cyvatec.Communication.NFC.Reader.Core;
 using Cyvatec.Communication.NFC.Reader.Model;
-using Cyvatec.Communication.NFC.Reader.Adapter.Core;
 using System;
 
 namespace Cyvatec.Communication.NFC.Lib.Event

@@ -32,7 +32,7 @@ namespace Cyvatec.Communication.NFC.Lib.TagType
         {
             // Fixed whatever the uid is. It must match the ETagTypes case in CardMonitor.CreateTag
             // that builds this class.
-            get { return Reader.Model.ETagTypes.MifareUltrlight; }
+            get { return Reader.Model.ETagTypes.NTag; }
         }
     }
 }

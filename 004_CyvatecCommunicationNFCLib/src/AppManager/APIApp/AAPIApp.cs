@@ -114,11 +114,11 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp
 
         protected string GetCardType(ITag tag)
         {
-            if (ETagTypes.CHAMPION == tag.TagType)
+            if (ETagTypes.DESFire == tag.TagType)
             {
                 return "champion";
             }
-            else if (ETagTypes.ACTION == tag.TagType)
+            else if (ETagTypes.NTag == tag.TagType)
             {
                 return "action";
             }

@@ -70,6 +70,11 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
             return new GetTraitsTagCommand(OnActionSucceeded, OnActionFailed);
         }
 
+        public IActionCommand IsSealed()
+        {
+            return new IsSealedTagCommand(OnActionSucceeded, OnActionFailed);
+        }
+
         #endregion
     }
 }

@@ -36,8 +36,8 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
             set
             {
                 sessionToken = value;
-                Securities[ETagTypes.Auth].SessionToken = sessionToken;
-                Securities[ETagTypes.Meta].SessionToken = sessionToken;
+                Securities[ETagTypes.DESFire].SessionToken = sessionToken;
+                Securities[ETagTypes.NTag].SessionToken = sessionToken;
             }
         }
 
@@ -72,14 +72,14 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
         {
             return new WriteAuthTagCommand(OnActionSucceeded,
                     OnActionFailed,
-                    (IDESFireSecurity) Securities[ETagTypes.Auth]);
+                    (IDESFireSecurity) Securities[ETagTypes.DESFire]);
         }
 
         public IActionCommand Auth()
         {
             return new AuthTagCommand(OnActionSucceeded,
                                       OnActionFailed,
-                                      (IDESFireSecurity)Securities[ETagTypes.Auth]);
+                                      (IDESFireSecurity)Securities[ETagTypes.DESFire]);
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
         {
             return new SetFactionTagCommand(OnActionSucceeded,
                 OnActionFailed,
-                (INTagSecurity)Securities[ETagTypes.Meta],
+                (INTagSecurity)Securities[ETagTypes.NTag],
                 faction);
         }
 
@@ -97,21 +97,21 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
         {
             return new SealTagCommand(OnActionSucceeded,
                                       OnActionFailed,
-                                      (IDESFireSecurity)Securities[ETagTypes.Auth]);
+                                      (IDESFireSecurity)Securities[ETagTypes.DESFire]);
         }
 
         public IActionCommand UnSeal()
         {
             return new UnSealTagCommand(OnActionSucceeded,
                                       OnActionFailed,
-                                      (IDESFireSecurity)Securities[ETagTypes.Auth]);
+                                      (IDESFireSecurity)Securities[ETagTypes.DESFire]);
         }
 
         public IActionCommand AddTrait(int edition, int id, byte slot)
         {
             return new AddTraitTagCommand(OnActionSucceeded,
                                           OnActionFailed,
-                                          (IDESFireSecurity) Securities[ETagTypes.Auth],
+                                          (IDESFireSecurity) Securities[ETagTypes.DESFire],
                                           edition,
                                           id, 
                                           slot);
@@ -121,7 +121,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
         {
             return new RemoveTraitTagCommand(OnActionSucceeded,
                                           OnActionFailed,
-                                          (IDESFireSecurity)Securities[ETagTypes.Auth],
+                                          (IDESFireSecurity)Securities[ETagTypes.DESFire],
                                           slot);
         }
 
@@ -132,15 +132,15 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
         {
             return new AugmentLevelTagCommand(OnActionSucceeded,
                                       OnActionFailed,
-                                      (IDESFireSecurity)Securities[ETagTypes.Auth],
-                                      (INTagSecurity)Securities[ETagTypes.Meta]);
+                                      (IDESFireSecurity)Securities[ETagTypes.DESFire],
+                                      (INTagSecurity)Securities[ETagTypes.NTag]);
         }
 
         public IActionCommand WriteName(string name)
         {
             return new WriteNameTagCommand(OnActionSucceeded,
                                   OnActionFailed,
-                                  (IDESFireSecurity)Securities[ETagTypes.Auth],
+                                  (IDESFireSecurity)Securities[ETagTypes.DESFire],
                                   name);
         }
 
@@ -148,14 +148,14 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
         {
             return new ResetExpTagCommand(OnActionSucceeded,
                                           OnActionFailed,
-                                          (IDESFireSecurity)Securities[ETagTypes.Auth]);
+                                          (IDESFireSecurity)Securities[ETagTypes.DESFire]);
         }
 
         public IActionCommand SetActiveSkin(byte id)
         {
             return new SetActiveSkinTagCommand(OnActionSucceeded,
                                                OnActionFailed,
-                                               (IDESFireSecurity)Securities[ETagTypes.Auth],
+                                               (IDESFireSecurity)Securities[ETagTypes.DESFire],
                                                id);
         }
 
@@ -166,7 +166,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
         {
             return new AddSkinTagCommand(OnActionSucceeded,
                                          OnActionFailed,
-                                         (IDESFireSecurity)Securities[ETagTypes.Auth],
+                                         (IDESFireSecurity)Securities[ETagTypes.DESFire],
                                          id, active);
         }
 
@@ -174,7 +174,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
         {
             return new RemoveRelicTagCommand(OnActionSucceeded,
                                              OnActionFailed,
-                                             (IDESFireSecurity)Securities[ETagTypes.Auth],
+                                             (IDESFireSecurity)Securities[ETagTypes.DESFire],
                                              slot);
         }
 
@@ -182,7 +182,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
         {
             return new AddRelicTagCommand(OnActionSucceeded,
                                           OnActionFailed,
-                                          (IDESFireSecurity)Securities[ETagTypes.Auth],
+                                          (IDESFireSecurity)Securities[ETagTypes.DESFire],
                                           edition,
                                           id,
                                           slot);
@@ -192,16 +192,16 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
         {
             return new WriteCardTagCommand(OnActionSucceeded,
                              OnActionFailed,
-                             (IDESFireSecurity)Securities[ETagTypes.Auth],
-                             (INTagSecurity)Securities[ETagTypes.Meta]);
+                             (IDESFireSecurity)Securities[ETagTypes.DESFire],
+                             (INTagSecurity)Securities[ETagTypes.NTag]);
         }
 
         public IActionCommand WriteActive(int talent)
         {
             return new WriteActiveTagCommand(OnActionSucceeded,
                                      OnActionFailed,
-                                     (IDESFireSecurity)Securities[ETagTypes.Auth],
-                                     (INTagSecurity)Securities[ETagTypes.Meta],
+                                     (IDESFireSecurity)Securities[ETagTypes.DESFire],
+                                     (INTagSecurity)Securities[ETagTypes.NTag],
                                      talent);
         }
 
@@ -209,7 +209,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
         {
             return new WritePassiveTagCommand(OnActionSucceeded,
                                    OnActionFailed,
-                                   (IDESFireSecurity)Securities[ETagTypes.Auth],
+                                   (IDESFireSecurity)Securities[ETagTypes.DESFire],
                                    talent);
         }
 
@@ -220,16 +220,16 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
         {
             return new FormatTagCommand(OnActionSucceeded,
                                      OnActionFailed,
-                                     (IDESFireSecurity)Securities[ETagTypes.Auth],
-                                     (INTagSecurity)Securities[ETagTypes.Meta]);
+                                     (IDESFireSecurity)Securities[ETagTypes.DESFire],
+                                     (INTagSecurity)Securities[ETagTypes.NTag]);
         }
 
         public IActionCommand Personnalize()
         {
             return new PersonnalizeTagCommand(OnActionSucceeded,
                                      OnActionFailed,
-                                     (IDESFireSecurity)Securities[ETagTypes.Auth],
-                                     (INTagSecurity)Securities[ETagTypes.Meta]);
+                                     (IDESFireSecurity)Securities[ETagTypes.DESFire],
+                                     (INTagSecurity)Securities[ETagTypes.NTag]);
         }
         #endregion
 

@@ -80,12 +80,12 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
             {
                 // Any WebException from the delegate is reported as an internet issue, whatever
                 // its HTTP status.
-                this.OnActionFailed(this.CardAction, tag, Abstraction.Core.CardError.InternetIssue);
+                this.OnActionFailed(this.CardAction, tag, Abstraction.Core.CardError.CONNECTION_FAILED);
             }
             // Other exceptions.
             catch (Exception)
             {
-                this.OnActionFailed(this.CardAction, tag, Abstraction.Core.CardError.Other);
+                this.OnActionFailed(this.CardAction, tag, Abstraction.Core.CardError.UNKNOWN);
             }
         }
 

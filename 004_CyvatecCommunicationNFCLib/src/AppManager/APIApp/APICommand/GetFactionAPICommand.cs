@@ -45,11 +45,11 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
             }
             catch (WebException)
             {
-                this.OnActionFailed(this.CardAction, tag, CardError.NotRegistered);
+                this.OnActionFailed(this.CardAction, tag, CardError.INVALID_TAG);
             }
             catch
             {
-                this.OnActionFailed(this.CardAction, tag, CardError.Unknown);
+                this.OnActionFailed(this.CardAction, tag, CardError.UNKNOWN);
             }
         }
 

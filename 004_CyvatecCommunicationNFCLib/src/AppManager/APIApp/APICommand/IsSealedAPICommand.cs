@@ -83,12 +83,12 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
             {
                 // Any WebException from the delegate is reported this way, whatever HTTP status it
                 // carries.
-                this.OnActionFailed(this.CardAction, tag, Abstraction.Core.CardError.InternetIssue);
+                this.OnActionFailed(this.CardAction, tag, Abstraction.Core.CardError.CONNECTION_FAILED);
             }
             // Other exceptions.
             catch (Exception)
             {
-                this.OnActionFailed(this.CardAction, tag, Abstraction.Core.CardError.Other);
+                this.OnActionFailed(this.CardAction, tag, Abstraction.Core.CardError.UNKNOWN);
             }
         }
 

@@ -80,13 +80,13 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
                 // Only HTTP 400 from read_active is taken as a revoked card.
                 if (webResponse != null && webResponse.StatusCode == HttpStatusCode.BadRequest)
                 {
-                    this.OnActionFailed(this.CardAction, tag, CardError.CardRevoked);
+                    this.OnActionFailed(this.CardAction, tag, CardError.BAD_REQUEST);
                 }
                 else
                 {
                     // Every other web failure, with or without a response, is reported as Other
                     // here, not as InternetIssue like the sibling commands.
-                    this.OnActionFailed(this.CardAction, tag, CardError.Other);
+                    this.OnActionFailed(this.CardAction, tag, CardError.UNKNOWN);
                 }
             }
             
@@ -94,7 +94,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
             catch (Exception)
             {
                 // This also catches an exception thrown by the success callback.
-                this.OnActionFailed(this.CardAction, tag, CardError.Other);
+                this.OnActionFailed(this.CardAction, tag, CardError.UNKNOWN);
             }
         }
 

@@ -74,12 +74,12 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
             // Web exceptions.
             catch (WebException)
             {
-                this.OnActionFailed(this.CardAction, tag, Abstraction.Core.CardError.InternetIssue);
+                this.OnActionFailed(this.CardAction, tag, Abstraction.Core.CardError.CONNECTION_FAILED);
             }
             // Other exceptions.
             catch (Exception)
             {
-                this.OnActionFailed(this.CardAction, tag, Abstraction.Core.CardError.Other);
+                this.OnActionFailed(this.CardAction, tag, Abstraction.Core.CardError.UNKNOWN);
             }
         }
 

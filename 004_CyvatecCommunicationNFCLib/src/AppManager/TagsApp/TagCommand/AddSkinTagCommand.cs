@@ -42,11 +42,11 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                 bool added = Security.AddSkin(Buffer.Take(4).ToArray(), BitConverter.ToBoolean(Buffer, 4));
 
                 if (added) OnActionSucceeded(CardAction, tag);
-                else OnActionFailed(CardAction, tag, CardError.Unknown);
+                else OnActionFailed(CardAction, tag, CardError.UNKNOWN);
             }
             catch (SendCommandException)
             {
-                OnActionFailed(CardAction, tag, CardError.Unknown);
+                OnActionFailed(CardAction, tag, CardError.UNKNOWN);
             }
         }
 

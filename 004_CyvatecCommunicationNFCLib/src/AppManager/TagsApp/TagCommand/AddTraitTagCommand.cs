@@ -5,6 +5,7 @@ using Cyvatec.Communication.NFC.Lib.Core;
 using Cyvatec.Communication.NFC.Reader.Core;
 using Cyvatec.Communication.NFC.Reader.Exceptions;
 using Cyvatec.Communication.Security.Core;
+using Cyvatec.Communication.Abstraction.Core;
 
 namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
 {
@@ -42,13 +43,13 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                 if (write)
                     OnActionSucceeded(CardAction, tag);
                 else
-                    OnActionFailed(CardAction, tag, CardError.CommunicationIssue);
+                    OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
             catch (SendCommandException exception)
             {
                 // A transport exception is reported as CommunicationIssue, the same error as a
                 // refused write. Other exception types are not caught here.
-                OnActionFailed(CardAction, tag, CardError.CommunicationIssue);
+                OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
         }
 

@@ -46,11 +46,11 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
 
                 // The payload is left untouched, so listeners see whatever the tag already held.
                 if (written) OnActionSucceeded(CardAction, tag);
-                else OnActionFailed(CardAction, tag, CardError.Unknown);
+                else OnActionFailed(CardAction, tag, CardError.UNKNOWN);
             }
             catch (SendCommandException)
             {
-                OnActionFailed(CardAction, tag, CardError.Unknown);
+                OnActionFailed(CardAction, tag, CardError.UNKNOWN);
             }
         }
 

@@ -3,6 +3,7 @@ using Cyvatec.Communication.NFC.Lib.Core;
 using Cyvatec.Communication.NFC.Reader.Core;
 using Cyvatec.Communication.NFC.Reader.Exceptions;
 using Cyvatec.Communication.Security.Core;
+using Cyvatec.Communication.Abstraction.Core;
 using Cyvatec.Communication.NFC.Lib.Exceptions;
 
 namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
@@ -39,16 +40,16 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                 if (write)
                     OnActionSucceeded(CardAction, tag);
                 else
-                    OnActionFailed(CardAction, tag, CardError.CommunicationIssue);
+                    OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
             catch (SendCommandException exception)
             {
-                OnActionFailed(CardAction, tag, CardError.CommunicationIssue);
+                OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
             catch (ActionFailedException ex)
             {
                 // ActionFailedException is caught here as well, so it never reaches the caller.
-                OnActionFailed(CardAction, tag, CardError.CommunicationIssue);
+                OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
             
         }

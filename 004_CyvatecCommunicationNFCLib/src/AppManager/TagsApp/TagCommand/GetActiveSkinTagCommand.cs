@@ -39,9 +39,9 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
 		// Freshness is checked before certification, so a file that fails both reports
 		// FILEOUTOFDATE. On either failure tag.Payload is left unchanged.
 		if (!_stuffFile.IsUpToDate)
-                    OnActionFailed(CardAction, tag, CardError.FILEOUTOFDATE);
+                    OnActionFailed(CardAction, tag, CardError.FILE_VERSION);
                 else if (!_stuffFile.IsCertified(tag.Uid))
-                    OnActionFailed(CardAction, tag, CardError.FILEUNCERTIFIED);
+                    OnActionFailed(CardAction, tag, CardError.UNCERTIFIED);
                 else
                 {
                     tag.Payload = _stuffFile.ActiveSkin;
@@ -50,15 +50,15 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
             }
             catch (SendCommandException eSendCommand)
             {
-                OnActionFailed(CardAction, tag, CardError.SENDCOMMAND);
+                OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
             catch (StructureOutOfDateException eStructure)
             {
-                OnActionFailed(CardAction, tag, CardError.STRUCTUREOUTOFDATE);
+                OnActionFailed(CardAction, tag, CardError.STRUCTURE_OUT_OF_DATE);
             }
             catch (ActionFailedException eActionFailed)
             {
-                OnActionFailed(CardAction, tag, CardError.SENDCOMMAND);
+                OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
         }
 

@@ -55,15 +55,15 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
             }
             catch (SendCommandException eSendCommand)
             {
-                OnActionFailed(CardAction, tag, CardError.SENDCOMMAND);
+                OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
             catch (StructureOutOfDateException eStructure)
             {
-                OnActionFailed(CardAction, tag, CardError.STRUCTUREOUTOFDATE);
+                OnActionFailed(CardAction, tag, CardError.STRUCTURE_OUT_OF_DATE);
             }
             catch (ActionFailedException eActionFailed)
             {
-                OnActionFailed(CardAction, tag, CardError.SENDCOMMAND);
+                OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
         }
 

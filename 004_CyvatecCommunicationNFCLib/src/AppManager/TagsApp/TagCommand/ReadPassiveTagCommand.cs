@@ -41,26 +41,26 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                     // then certification. These results go through the callback and are not
                     // thrown, so the catch blocks only see select and read failures.
                     if (!_passiveFile.IsComplete)
-                        OnActionFailed(CardAction, tag, CardError.FILEUNCOMPLETED);
+                        OnActionFailed(CardAction, tag, CardError.FILE_UNCOMPLETE);
                     else if (!_passiveFile.IsUpToDate)
-                        OnActionFailed(CardAction, tag, CardError.FILEOUTOFDATE);
+                        OnActionFailed(CardAction, tag, CardError.FILE_VERSION);
                     else if (!_passiveFile.IsCertified(tag.Uid))
-                        OnActionFailed(CardAction, tag, CardError.FILEUNCERTIFIED);
+                        OnActionFailed(CardAction, tag, CardError.UNCERTIFIED);
                     else
                         OnActionSucceeded(CardAction, tag);
                 }
             }
             catch (SendCommandException eSendCommand)
             {
-                OnActionFailed(CardAction, tag, CardError.SENDCOMMAND);
+                OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
             catch (StructureOutOfDateException eStructure)
             {
-                OnActionFailed(CardAction, tag, CardError.STRUCTUREOUTOFDATE);
+                OnActionFailed(CardAction, tag, CardError.STRUCTURE_OUT_OF_DATE);
             }
             catch (ActionFailedException eActionFailed)
             {
-                OnActionFailed(CardAction, tag, CardError.SENDCOMMAND);
+                OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
         }
 

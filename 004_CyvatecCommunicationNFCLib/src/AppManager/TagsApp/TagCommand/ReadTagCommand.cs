@@ -3,12 +3,10 @@ using Cyvatec.Communication.NFC.Lib.ActionCommand;
 using Cyvatec.Communication.NFC.Lib.Applications;
 using Cyvatec.Communication.NFC.Lib.Core;
 using Cyvatec.Communication.NFC.Lib.Exceptions;
-using Cyvatec.Communication.NFC.Lib.Factories;
 using Cyvatec.Communication.NFC.Lib.Files;
 using Cyvatec.Communication.NFC.Lib.TagType;
 using Cyvatec.Communication.NFC.Reader.Core;
 using Cyvatec.Communication.NFC.Reader.Exceptions;
-using Cyvatec.Communication.NFC.Reader.Tag;
 using System;
 using System.Security.Cryptography.X509Certificates;
 using WSCT.DESFireEv1.Commands;
@@ -44,28 +42,28 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
             }
             catch (SendCommandException eSendCommand)
             {
-                OnActionFailed(CardAction, tag, CardError.SENDCOMMAND);
+                OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
             catch (FileUncompleteException eFileUncomplete)
             {
-                OnActionFailed(CardAction, tag, CardError.FILEUNCOMPLETED);
+                OnActionFailed(CardAction, tag, CardError.FILE_UNCOMPLETE);
             }
             catch (FileOutOfDateException eFileOutOfDate)
             {
-                OnActionFailed(CardAction, tag, CardError.FILEOUTOFDATE);
+                OnActionFailed(CardAction, tag, CardError.FILE_VERSION);
             }
             catch (StructureOutOfDateException eStructure)
             {
-                OnActionFailed(CardAction, tag, CardError.STRUCTUREOUTOFDATE);
+                OnActionFailed(CardAction, tag, CardError.STRUCTURE_OUT_OF_DATE);
             }
 
             catch (FileUncertifiedException eFileUncertified)
             {
-                OnActionFailed(CardAction, tag, CardError.FILEUNCERTIFIED);
+                OnActionFailed(CardAction, tag, CardError.UNCERTIFIED);
             }
             catch (ActionFailedException eActionFailed)
             {
-                OnActionFailed(CardAction, tag, CardError.SENDCOMMAND);
+                OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
         }
 

@@ -43,11 +43,11 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                     tag.Payload = null;
                     OnActionSucceeded(CardAction, tag);
                 }
-                else OnActionFailed(CardAction, tag, CardError.Unknown);
+                else OnActionFailed(CardAction, tag, CardError.UNKNOWN);
             }
             catch (SendCommandException)
             {
-                OnActionFailed(CardAction, tag, CardError.Unknown);
+                OnActionFailed(CardAction, tag, CardError.UNKNOWN);
             }
         }
 

@@ -39,11 +39,11 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                 bool comitted = Security.RemoveTrait(Buffer[0]);
 
                 if (comitted) OnActionSucceeded(CardAction, tag);
-                else OnActionFailed(CardAction, tag, CardError.Unknown);
+                else OnActionFailed(CardAction, tag, CardError.UNKNOWN);
             }
             catch (SendCommandException)
             {
-                OnActionFailed(CardAction, tag, CardError.Unknown);
+                OnActionFailed(CardAction, tag, CardError.UNKNOWN);
             }
         }
 

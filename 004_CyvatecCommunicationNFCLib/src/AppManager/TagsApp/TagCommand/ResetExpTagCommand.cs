@@ -31,11 +31,11 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                 bool resetted = Security.ResetExpFile();
 
                 if (resetted) OnActionSucceeded(CardAction, tag);
-                else OnActionFailed(CardAction, tag, CardError.Unknown);
+                else OnActionFailed(CardAction, tag, CardError.UNKNOWN);
             }
             catch (SendCommandException)
             {
-                OnActionFailed(CardAction, tag, CardError.Unknown);
+                OnActionFailed(CardAction, tag, CardError.UNKNOWN);
             }
         }
 

@@ -3,6 +3,7 @@ using Cyvatec.Communication.NFC.Lib.Core;
 using Cyvatec.Communication.NFC.Reader.Core;
 using Cyvatec.Communication.NFC.Reader.Exceptions;
 using Cyvatec.Communication.Security.Core;
+using Cyvatec.Communication.Abstraction.Core;
 
 namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
 {
@@ -37,11 +38,11 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                 if (write)
                     OnActionSucceeded(CardAction, tag);
                 else
-                    OnActionFailed(CardAction, tag, CardError.CommunicationIssue);
+                    OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
             catch (SendCommandException exception)
             {
-                OnActionFailed(CardAction, tag, CardError.CommunicationIssue);
+                OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
         }
 

@@ -14,7 +14,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
     /// <summary>
     /// Writes the passive file for the given talent value, and does so only on DESFire tags.
     /// </summary>
-    public class WritePassiveTagCommand : WriteActiveActionCommand
+    public class WritePassiveTagCommand : WritePassiveActionCommand
     {
         private IDESFireSecurity Security;
 
@@ -45,15 +45,15 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                     tag.Payload = null;
                     OnActionSucceeded(CardAction, tag);
                 }
-                else OnActionFailed(CardAction, tag, CardError.Unknown);
+                else OnActionFailed(CardAction, tag, CardError.UNKNOWN);
             }
             catch (SendCommandException)
             {
-                OnActionFailed(CardAction, tag, CardError.Unknown);
+                OnActionFailed(CardAction, tag, CardError.UNKNOWN);
             }
             catch (ActionFailedException)
             {
-                OnActionFailed(CardAction, tag, CardError.Unknown);
+                OnActionFailed(CardAction, tag, CardError.UNKNOWN);
             }
         }
 
