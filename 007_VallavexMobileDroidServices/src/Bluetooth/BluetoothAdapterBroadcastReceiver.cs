@@ -34,15 +34,15 @@ namespace Vallavex.Mobile.Droid.Services.Bluetooth
                         case (int)State.Off:
                             if (bluetoothService.IsActivated)
                             {
-                                bluetoothService.State = Infrastructure.Services.RemoteNfc.ServiceStates.Off;
+                                bluetoothService.State = Infrastructure.Services.RemoteNfc.ServiceStates.DISABLED;
                                 bluetoothService.Enable();
                             }
                             break;
                         case (int)State.On:
                             // Only a service that is active and was marked Off returns to On.
-                            if (bluetoothService.IsActivated && bluetoothService.State == Infrastructure.Services.RemoteNfc.ServiceStates.Off)
+                            if (bluetoothService.IsActivated && bluetoothService.State == Infrastructure.Services.RemoteNfc.ServiceStates.DISABLED)
                             {
-                                bluetoothService.State = Infrastructure.Services.RemoteNfc.ServiceStates.On;
+                                bluetoothService.State = Infrastructure.Services.RemoteNfc.ServiceStates.ENABLED;
                             }
                             break;
                     }

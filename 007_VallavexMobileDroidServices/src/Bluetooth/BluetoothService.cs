@@ -12,6 +12,7 @@ using Android.OS;
 using Vallavex.Mobile.Infrastructure.Services.RemoteNfc.Protocol.Game;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Vallavex.Mobile.Droid.Services.Bluetooth.BluetoothService))]
 namespace Vallavex.Mobile.Droid.Services.Bluetooth
 {
     internal class BluetoothService : IBluetoothService, IConnectivityService
@@ -25,7 +26,7 @@ namespace Vallavex.Mobile.Droid.Services.Bluetooth
         private ConnectedThread connectedThread;
         private DiscoverThread discoverer;
         private bool isActivated;
-        private ServiceStates state = ServiceStates.Unavailable;
+        private ServiceStates state = ServiceStates.DISABLED;
 
         public BluetoothService()
         {
@@ -53,7 +54,7 @@ namespace Vallavex.Mobile.Droid.Services.Bluetooth
             set
             {
                 // The flag is set before discovery starts or stops, so a connection loss caused by
-                // StopConnection sees the service as deactivated and reports Unavailable instead
+                // StopConnection sees the service as deactivated and reports DISABLED instead
                 // of restarting discovery.
                 isActivated = value;
                 if (value)
@@ -121,7 +122,7 @@ namespace Vallavex.Mobile.Droid.Services.Bluetooth
         {
             if (IsEnabled)
             {
-                State = ServiceStates.Ready;
+                State = ServiceStates.ENABLED;
             }
             else
             {
@@ -184,7 +185,7 @@ namespace Vallavex.Mobile.Droid.Services.Bluetooth
 
                 case 4:
                     // Marks the service Disabled but keeps the connection open.
-                    State = ServiceStates.Disabled;
+                    State = ServiceStates.DISABLED;
                     break;
             }
         }
@@ -203,12 +204,12 @@ namespace Vallavex.Mobile.Droid.Services.Bluetooth
                 // StartDiscovery reuses a discoverer that is still alive.
                 if (IsActivated && IsEnabled)
                 {
-                    State = ServiceStates.Ready;
+                    State = ServiceStates.ENABLED;
                     StartDiscovery();
                 }
                 else
                 {
-                    State = ServiceStates.Unavailable;
+                    State = ServiceStates.DISABLED;
                 }
             }
         }

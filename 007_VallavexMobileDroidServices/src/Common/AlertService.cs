@@ -3,6 +3,7 @@ using Android.OS;
 using Android.Widget;
 using Vallavex.Mobile.Infrastructure.Services.Common;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Vallavex.Mobile.Droid.Services.Common.AlertService))]
 namespace Vallavex.Mobile.Droid.Services.Common
 {
     /// <summary>

@@ -2,6 +2,7 @@ using Android.App;
 using Android.Content.PM;
 using Vallavex.Mobile.Infrastructure.Services.Common;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Vallavex.Mobile.Droid.Services.Common.AppVersionProvider))]
 namespace Vallavex.Mobile.Droid.Services.Common
 {
     class AppVersionProvider : IAppVersionProvider

@@ -3,6 +3,7 @@ using Android.Content;
 using Android.OS;
 using Vallavex.Mobile.Infrastructure.Services.Common;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Vallavex.Mobile.Droid.Services.Common.AwakeScreenService))]
 namespace Vallavex.Mobile.Droid.Services.Common
 {
     public class AwakeScreenService : IAwakeScreenService

@@ -4,6 +4,7 @@ using Vallavex.Mobile.Infrastructure.Services.Common;
 using Plugin.CurrentActivity;
 using System;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Vallavex.Mobile.Droid.Services.Common.BrightnessService))]
 namespace Vallavex.Mobile.Droid.Services.Common
 {
     /// <summary>

@@ -5,6 +5,7 @@ using Java.Util;
 using Vallavex.Mobile.Infrastructure.Services.Common;
 
 
+[assembly: Xamarin.Forms.Dependency(typeof(Vallavex.Mobile.Droid.Services.Common.LocalizationService))]
 namespace Vallavex.Mobile.Droid.Services.Common
 {
     public class LocalizationService : ILocalizationService

@@ -7,6 +7,7 @@ using Vallavex.Mobile.Infrastructure.Services.RemoteNfc;
 using System;
 using System.Linq;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Vallavex.Mobile.Droid.Services.Nfc.NfcService))]
 namespace Vallavex.Mobile.Droid.Services.Nfc
 {
   /// <summary>
@@ -71,9 +72,9 @@ namespace Vallavex.Mobile.Droid.Services.Nfc
     internal void OnEnablingChanged()
     {
       if (IsEnabled)
-        StateChanged?.Invoke(this, ServiceStates.WaitingForTag);
+        StateChanged?.Invoke(this, ServiceStates.ENABLED);
       else
-        StateChanged?.Invoke(this, ServiceStates.Disabled);
+        StateChanged?.Invoke(this, ServiceStates.DISABLED);
     }
 
     internal void OnNewIntent(Intent intent)
@@ -82,7 +83,7 @@ namespace Vallavex.Mobile.Droid.Services.Nfc
       byte[] id = tag.GetId();
       String[] techs = tag.GetTechList();
 
-      var techList = NfcTechs.None;
+      var techList = NfcTechs.Unknown;
 
       // Tech names are Java class names. Ultralight is tested first, so a tag listing both
       // Ultralight and IsoDep is treated as Ultralight.
@@ -94,17 +95,17 @@ namespace Vallavex.Mobile.Droid.Services.Nfc
           dummyMf.Connect();
 
           // The thread keeps the connected tech and reports when the tag goes, which is how
-          // TagLost is raised while ReadingTag.
+          // TagLost is raised while CONNECTED.
           var thread = new MfUltraTagThread(dummyMf) { Name = "NfcService.TagThread" };
           thread.TagLost += TagThread_TagLost;
           thread.Start();
 
-          techList = NfcTechs.MifarceUltralight;
+          techList = NfcTechs.MifareUltralight;
         }
         catch (Java.IO.IOException) // The tag didn't have any time to respond
         {
           // The tag left the field before answering, so it is reported as lost and the state goes
-          // back to WaitingForTag.
+          // back to ENABLED.
           LooseTag();
 
           return;
@@ -128,7 +129,7 @@ namespace Vallavex.Mobile.Droid.Services.Nfc
           thread.TagLost += TagThread_TagLost;
           thread.Start();
 
-          techList = NfcTechs.MifareDesfire;
+          techList = NfcTechs.DESFire;
         }
         catch (Java.IO.IOException) // The tag didn't have any time to respond
         {
@@ -144,15 +145,15 @@ namespace Vallavex.Mobile.Droid.Services.Nfc
         }
       }
 
-      // A tag with neither tech still reaches here, reported with NfcTechs.None and its id.
+      // A tag with neither tech still reaches here, reported with NfcTechs.Unknown and its id.
       TagFound?.Invoke(this, new TagFoundEventArgs(techList, id));
-      StateChanged?.Invoke(this, ServiceStates.ReadingTag);
+      StateChanged?.Invoke(this, ServiceStates.CONNECTED);
     }
 
     private void LooseTag()
     {
-      // Raised before TagLost, so TagLost handlers already see WaitingForTag.
-      StateChanged?.Invoke(this, ServiceStates.WaitingForTag);
+      // Raised before TagLost, so TagLost handlers already see ENABLED.
+      StateChanged?.Invoke(this, ServiceStates.ENABLED);
 
       TagLost?.Invoke(this, System.EventArgs.Empty);
     }

@@ -13,6 +13,7 @@ using Xamarin.Forms;
 using System;
 using Vallavex.Mobile.Infrastructure.Services.Common;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Vallavex.Mobile.Droid.Services.Wifi.WifiService))]
 namespace Vallavex.Mobile.Droid.Services.Wifi
 {
   /// <summary>
@@ -28,7 +29,7 @@ namespace Vallavex.Mobile.Droid.Services.Wifi
     private readonly object connectionLock = new object();
     private ConnectedThread connectedThread;
     private bool isActivated = false;
-    private ServiceStates state = ServiceStates.Disabled;
+    private ServiceStates state = ServiceStates.DISABLED;
 
     public WifiService()
     {
@@ -87,7 +88,7 @@ namespace Vallavex.Mobile.Droid.Services.Wifi
     internal void OnEnablingChanged()
     {
       if (IsEnabled)
-        State = ServiceStates.WaitingForTag;
+        State = ServiceStates.ENABLED;
       else
         isActivated = true;
     }
@@ -127,12 +128,12 @@ namespace Vallavex.Mobile.Droid.Services.Wifi
         // state becomes Disabled.
         if (IsActivated && IsEnabled)
         {
-          State = ServiceStates.WaitingForTag;
+          State = ServiceStates.ENABLED;
           StartDiscovery();
         }
         else
         {
-          State = ServiceStates.Disabled;
+          State = ServiceStates.DISABLED;
         } 
       }
     }
@@ -162,7 +163,7 @@ namespace Vallavex.Mobile.Droid.Services.Wifi
 
         // Type 4 only changes the state. Nothing is passed on through MessageReceived.
         case 4:
-          State = ServiceStates.ReadingTag;
+          State = ServiceStates.CONNECTED;
           break;
       }
     }

@@ -18,7 +18,7 @@ using NativeBroadcastReceiver = Android.Content.BroadcastReceiver;
 
 namespace Vallavex.Mobile.Droid
 {
-    [Activity(Theme = "@style/MainTheme", ScreenOrientation = ScreenOrientation.Portrait, LaunchMode = LaunchMode.SingleTask)]
+    [Activity(Theme = "@style/MainTheme", ScreenOrientation = ScreenOrientation.Portrait, LaunchMode = LaunchMode.SingleTask, MainLauncher = true)]
     public class MainActivity : global::Xamarin.Forms.Platform.Android.FormsAppCompatActivity
     {
         const int ENABLE_BLUETOOTH_REQUEST = 0;
@@ -102,7 +102,7 @@ namespace Vallavex.Mobile.Droid
             // Tag intents are delivered here because the activity is single-task and the dispatch
             // intent is single-top; they are acted on only while the pickup step is the current
             // page, otherwise they are dropped.
-            if (Enum.TryParse(SimpleIoc.Default.GetInstance<INavigationService>().CurrentPageKey, out AppPages currentPage) && currentPage == AppPages.PickUpStep)
+            if (Enum.TryParse(SimpleIoc.Default.GetInstance<INavigationService>().CurrentPageKey, out AppPages currentPage) && currentPage == AppPages.RemoteNfcPage)
             {
                 bool isShopChest = intent.GetBooleanExtra("isShopChest", false);
                 if (isShopChest)
