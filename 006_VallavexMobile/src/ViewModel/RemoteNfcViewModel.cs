@@ -5,7 +5,6 @@ using Cyvatec.Communication.NFC.Reader.Core;
 using Cyvatec.Serializer.Abstraction;
 using Cyvatec.Serializer.Abstraction.Model;
 using Cyvatec.Serializer.Mask;
-using Vallavex.Mobile.Common;
 using Vallavex.Mobile.Infrastructure.Enums;
 using Vallavex.Mobile.Infrastructure.Resx;
 using Vallavex.Mobile.Infrastructure.Services.Common;
@@ -92,6 +91,8 @@ namespace Vallavex.Mobile.ViewModel
             ConnectivityCommand = new RelayCommand(DisplayConnectivity, () => false);
             HelpCommand = new RelayCommand(DisplayHelp, CanExecuteToolbarCommand);
             OptionsCommand = new RelayCommand(DisplayOptions, CanExecuteToolbarCommand);
+            AppearingCommand = new RelayCommand(SetupReader);
+            DisappearingCommand = new RelayCommand(DisableReader);
 
             // The app client takes the REST token once, at construction. A token that changes
             // later is not seen here. Both result events feed the card display pipeline.
@@ -416,7 +417,7 @@ namespace Vallavex.Mobile.ViewModel
                     break;
             }
 
-            dialogService.ShowMessage(AppResources.Version + " " + appVersion.AppVersion + "\n\n" + connectivityMessage);
+            dialogService.ShowMessage(AppResources.Version + " " + appVersion.AppVersion + "\n\n" + connectivityMessage, App.AppName);
         }
 
         private void DisplayOptions()
@@ -551,7 +552,7 @@ namespace Vallavex.Mobile.ViewModel
                 alertService.LongAlert(AppResources.UnrecognizedCard);
             else if (connectivity == Connectivities.ShopChest)
             {
-                if (e.Error == Cyvatec.Communication.Abstraction.Core.CardError.APP_AUTHENTICATION_ERROR)
+                if (e.Error == Cyvatec.Communication.Abstraction.Core.CardError.BAD_REQUEST)
                 {
                     alertService.LongAlert(AppResources.ShopChestLocked);
                 }
@@ -573,13 +574,13 @@ namespace Vallavex.Mobile.ViewModel
 
             switch (e.Action)
             {
-                case Cyvatec.Communication.Abstraction.Core.Action.READ_HEADER:
+                case Cyvatec.Communication.Abstraction.Core.Action.READ_CARD:
                     Header header = new Mask(e.Tag.Payload).Header;
                     if (connectivity == Connectivities.None)
                     {
-                        // Besides the FACEHUGGER family, a card also qualifies when the top three
+                        // Besides the CHAMPION family, a card also qualifies when the top three
                         // bits of the first payload byte equal 4. For example, 0x80 >> 5 = 4.
-                        if (header.Family == EFamily.CARD_FACEHUGGER || e.Tag.Payload[0] >> 5 == 4)
+                        if (header.Family == EFamily.CHAMPION || e.Tag.Payload[0] >> 5 == 4)
                         {
                             // .Result blocks this event thread until the card is fetched. The
                             // follow-up reads are queued only afterwards, so their results find
@@ -591,7 +592,7 @@ namespace Vallavex.Mobile.ViewModel
                             app.GetTraits().Execute(null, tag);
                             app.GetLevel().Execute(null, tag);
                         }
-                        else if (header.Family == EFamily.CARD_AVATAR)
+                        else if (header.Family == EFamily.ACTION)
                         {
                             pendingCard = new Infrastructure.Services.Common.CardManager(restService).GetCard(header.Edition, header.Id, false).Result;
                             app.GetFaction().Execute(null, tag);
@@ -606,7 +607,7 @@ namespace Vallavex.Mobile.ViewModel
                     }
                     else if (connectivity == Connectivities.ShopChest)
                     {
-                        if (header.Family == EFamily.CHEST)
+                        if (header.Family == EFamily.CONTAINER)
                         {
                             // A chest needs no server lookup. Only edition and id are kept, and
                             // the reward dialog is shown once the chest popup closes.
@@ -633,7 +634,7 @@ namespace Vallavex.Mobile.ViewModel
                     }
                     break;
 
-                case Cyvatec.Communication.Abstraction.Core.Action.READ_LEVEL:
+                case Cyvatec.Communication.Abstraction.Core.Action.GET_LEVEL:
                     // Level and faction are each one byte, taken from the start of the payload.
                     byte level = e.Tag.Payload[0];
                     if (pendingCard != null)
@@ -642,13 +643,13 @@ namespace Vallavex.Mobile.ViewModel
                     }
                     break;
 
-                case Cyvatec.Communication.Abstraction.Core.Action.READ_FACTION:
+                case Cyvatec.Communication.Abstraction.Core.Action.GET_FACTION:
                     byte faction = e.Tag.Payload[0];
                     if (pendingCard != null)
                         pendingCard.Faction = faction;
                     break;
 
-                case Cyvatec.Communication.Abstraction.Core.Action.READ_RELIC:
+                case Cyvatec.Communication.Abstraction.Core.Action.GET_RELICS:
                     byte[] relicBytes = e.Tag.Payload;
                     if (pendingCard != null)
                     {
@@ -670,7 +671,7 @@ namespace Vallavex.Mobile.ViewModel
                     }
                     break;
 
-                case Cyvatec.Communication.Abstraction.Core.Action.READ_TRAIT:
+                case Cyvatec.Communication.Abstraction.Core.Action.GET_TRAITS:
                     byte[] traitBytes = e.Tag.Payload;
                     if (pendingCard != null)
                     {
@@ -694,14 +695,14 @@ namespace Vallavex.Mobile.ViewModel
                         pendingCard.PersonalName = name;
                     break;
 
-                case Cyvatec.Communication.Abstraction.Core.Action.READ_SEAL:
+                case Cyvatec.Communication.Abstraction.Core.Action.IS_SEALED:
                     // Only the first payload byte matters: any non-zero value means sealed.
                     bool isSealed = BitConverter.ToBoolean(e.Tag.Payload, 0);
                     if (pendingCard != null)
                         pendingCard.IsSealed = isSealed;
                     break;
 
-                case Cyvatec.Communication.Abstraction.Core.Action.READ_EXPERIENCE:
+                case Cyvatec.Communication.Abstraction.Core.Action.READ_EXP:
                     int experience = BitConverter.ToInt32(e.Tag.Payload, 0);
                     if (pendingCard != null)
                         pendingCard.Experience = experience;
@@ -741,7 +742,7 @@ namespace Vallavex.Mobile.ViewModel
                     if (connectivity == Connectivities.ShopChest && needsChestDialog)
                     {
                         needsChestDialog = false;
-                        dialogService.ShowMessage(AppResources.ShopChestReward1 + " " + AppResources.ShopChestReward2);
+                        dialogService.ShowMessage(AppResources.ShopChestReward1 + " " + AppResources.ShopChestReward2, AppResources.ShopChest);
                     }
                 }
                 catch (IndexOutOfRangeException)

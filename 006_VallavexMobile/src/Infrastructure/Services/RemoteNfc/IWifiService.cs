@@ -1,0 +1,6 @@
+namespace Vallavex.Mobile.Infrastructure.Services.RemoteNfc
+{
+    public interface IWifiService : IConnectivityService
+    {
+    }
+}
