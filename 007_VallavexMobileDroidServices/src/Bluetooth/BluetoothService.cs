@@ -184,8 +184,8 @@ namespace Vallavex.Mobile.Droid.Services.Bluetooth
                     break;
 
                 case 4:
-                    // Marks the service Disabled but keeps the connection open.
-                    State = ServiceStates.DISABLED;
+                    // The game is initialized: the link is CONNECTED and the connection stays open.
+                    State = ServiceStates.CONNECTED;
                     break;
             }
         }
