@@ -1,6 +1,7 @@
 // Stand-in for the Java side of Mono.Android (Java.Lang, Java.IO, Java.Util, Android.Runtime) that
 // the 007 code calls: plain .NET types with the members it uses. Not the real binding.
 using System.Globalization;
+using System.Linq;
 
 namespace Android.Runtime
 {
@@ -116,11 +117,13 @@ namespace Java.Util
     {
         readonly string language;
         readonly string country;
+        readonly string script;
 
-        public Locale(string language, string country)
+        Locale(string language, string country, string script)
         {
             this.language = language;
             this.country = country;
+            this.script = script;
         }
 
         public static Locale Default { get; set; } = FromSetting(System.Environment.GetEnvironmentVariable("LANG"));
@@ -129,11 +132,24 @@ namespace Java.Util
         {
             var name = lang?.Split('.')[0];
             if (string.IsNullOrEmpty(name) || name == "C" || name == "POSIX")
-                name = CultureInfo.CurrentCulture.Name.Replace('-', '_');
-            var parts = name.Split('_');
-            return new Locale(parts[0], parts.Length > 1 ? parts[1] : "");
+                name = CultureInfo.CurrentCulture.Name;
+            return ForLanguageTag(name.Replace('_', '-'));
         }
 
-        public override string ToString() => country == "" ? language : language + "_" + country;
+        /// <summary>
+        /// A BCP 47 tag such as "en-ES" or "zh-Hans-CN".
+        /// </summary>
+        public static Locale ForLanguageTag(string languageTag)
+        {
+            var subtags = languageTag.Split('-');
+            return new Locale(subtags[0],
+                subtags.Skip(1).FirstOrDefault(t => t.Length == 2 || t.Length == 3 && char.IsDigit(t[0])) ?? "",
+                subtags.Skip(1).FirstOrDefault(t => t.Length == 4) ?? "");
+        }
+
+        /// <summary>
+        /// Java's form: "en_ES", or "zh_CN_#Hans" with a script.
+        /// </summary>
+        public override string ToString() => language + (country != "" || script != "" ? "_" + country : "") + (script != "" ? "_#" + script : "");
     }
 }

@@ -2,7 +2,7 @@
 // Plugin.CurrentActivity. Forms.Init makes Xamarin.Forms usable here: platform services with
 // RuntimePlatform "Android", work for the main thread run at once on the calling thread, timers and
 // the animation ticker on .NET timers, and a system resources provider. The activity shows the
-// application's main page when it first resumes. Not the real library.
+// application's main page (rendered, so alerts show) when it first resumes. Not the real library.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,8 +43,11 @@ namespace Xamarin.Forms.Platform.Android
             if (!shown)
             {
                 shown = true;
+                // The pages get their renderers: from now on they show their alerts at once.
+                foreach (var page in new[] { application.MainPage }.Concat(application.MainPage.Descendants().OfType<Page>()))
+                    page.IsPlatformEnabled = true;
                 application.SendStart();
-                application.MainPage?.SendAppearing();
+                application.MainPage.SendAppearing();
             }
             else
                 application.SendResume();
