@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using Cyvatec.Communication.Abstraction.Core;
 using Cyvatec.Communication.NFC.Lib.AppManager.APIApp;
 using Cyvatec.Communication.NFC.Lib.Core;
@@ -35,9 +34,9 @@ namespace Vallavex.Tests
         [Theory]
         [InlineData("Read", Action.READ_CARD, "0105000A00050003001402000001")]
         [InlineData("ReadPassive", Action.READ_PASSIVE, "01050A0B0C0D")]
-        [InlineData("ReadName", Action.READ_NAME, null)]
-        [InlineData("ReadExp", Action.READ_EXP, "0C000000")]
-        [InlineData("GetLevel", Action.GET_LEVEL, "0C000000")]
+        [InlineData("ReadName", Action.READ_NAME, "41726961")]
+        [InlineData("ReadExp", Action.READ_EXP, "05000000")]
+        [InlineData("GetLevel", Action.GET_LEVEL, "05000000")]
         [InlineData("GetFaction", Action.GET_FACTION, "03000000")]
         [InlineData("IsSealed", Action.IS_SEALED, "00")]
         [InlineData("GetActiveSkin", Action.ACTIVE_SKIN, "01000300")]
@@ -50,7 +49,7 @@ namespace Vallavex.Tests
 
             Assert.Null(failed);
             Assert.Equal(action, succeeded.Action);
-            Assert.Equal(payload ?? Convert.ToHexString(Encoding.UTF8.GetBytes("Velya the Bold")), Convert.ToHexString(succeeded.Tag.Payload));
+            Assert.Equal(payload, Convert.ToHexString(succeeded.Tag.Payload));
         }
 
         [Theory]
