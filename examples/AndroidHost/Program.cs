@@ -66,64 +66,68 @@ namespace AndroidHost
             {
                 var words = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
                 var arg = words.Length > 1 ? words[1].Trim() : "";
-                switch (words.FirstOrDefault())
+                // What the user does reaches the app on its main thread.
+                system.RunOnMainSync(() =>
                 {
-                    case "tag":
-                        var parts = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                        tag?.Remove();
-                        tag = new Tag(Convert.FromHexString(parts[1]), Techs(parts[0]));
-                        if (!nfc.Discover(tag))
-                            Console.WriteLine("the app does not take tags now");
-                        break;
+                    switch (words.FirstOrDefault())
+                    {
+                        case "tag":
+                            var parts = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                            tag?.Remove();
+                            tag = new Tag(Convert.FromHexString(parts[1]), Techs(parts[0]));
+                            if (!nfc.Discover(tag))
+                                Console.WriteLine("the app does not take tags now");
+                            break;
 
-                    case "untag":
-                        tag?.Remove();
-                        tag = null;
-                        break;
+                        case "untag":
+                            tag?.Remove();
+                            tag = null;
+                            break;
 
-                    case "tap":
-                        var item = tabs.CurrentPage.ToolbarItems.ElementAtOrDefault(Array.IndexOf(ToolbarItems, arg));
-                        if (item?.Command != null && item.Command.CanExecute(null))
-                            item.Command.Execute(null);
-                        else
-                            Console.WriteLine("nothing to tap");
-                        break;
+                        case "tap":
+                            var item = tabs.CurrentPage.ToolbarItems.ElementAtOrDefault(Array.IndexOf(ToolbarItems, arg));
+                            if (item?.Command != null && item.Command.CanExecute(null))
+                                item.Command.Execute(null);
+                            else
+                                Console.WriteLine("nothing to tap");
+                            break;
 
-                    case "tab":
-                        var next = tabs.Children[arg == "library" ? 1 : 0];
-                        if (next != tabs.CurrentPage)
+                        case "tab":
+                            var next = tabs.Children[arg == "library" ? 1 : 0];
+                            if (next != tabs.CurrentPage)
                         {
-                            tabs.CurrentPage.SendDisappearing();
-                            tabs.CurrentPage = next;
-                            next.SendAppearing();
-                        }
-                        Console.WriteLine("page: " + next.GetType().Name);
-                        break;
+                                tabs.CurrentPage.SendDisappearing();
+                                tabs.CurrentPage = next;
+                                next.SendAppearing();
+                            }
+                            Console.WriteLine("page: " + next.GetType().Name);
+                            break;
 
-                    case "answer":
-                        if (actionSheet != null)
+                        case "answer":
+                            if (actionSheet != null)
                         {
-                            var sheet = actionSheet;
-                            actionSheet = null;
-                            sheet.SetResult(arg);
-                        }
-                        else if (alert != null)
+                                var sheet = actionSheet;
+                                actionSheet = null;
+                                sheet.SetResult(arg);
+                            }
+                            else if (alert != null)
                         {
-                            var open = alert;
-                            alert = null;
-                            open.SetResult(arg == open.Accept);
-                        }
-                        break;
+                                var open = alert;
+                                alert = null;
+                                open.SetResult(arg == open.Accept);
+                            }
+                            break;
 
-                    case "proximity":
-                        Plugin.Sensors.CrossSensors.Proximity.OnReadingTaken(arg == "near");
-                        Console.WriteLine("brightness: " + activity.Window.Attributes.ScreenBrightness);
-                        break;
+                        case "proximity":
+                            Plugin.Sensors.CrossSensors.Proximity.OnReadingTaken(arg == "near");
+                            Console.WriteLine("brightness: " + activity.Window.Attributes.ScreenBrightness);
+                            break;
 
-                    default:
-                        Console.WriteLine(Usage);
-                        break;
-                }
+                        default:
+                            Console.WriteLine(Usage);
+                            break;
+                    }
+                });
             }
 
             system.CallActivityOnPause(activity);

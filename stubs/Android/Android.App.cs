@@ -82,15 +82,17 @@ namespace Android.App
     }
 
     /// <summary>
-    /// The system's calls into an activity's life cycle, for a host to make.
+    /// The system's calls into an activity's life cycle, for a host to make. Each runs on the main
+    /// looper, as on Android, and returns once done.
     /// </summary>
     public class Instrumentation
     {
-        public void CallActivityOnCreate(Activity activity, Bundle icicle) => activity.CallOnCreate(icicle);
-        public void CallActivityOnNewIntent(Activity activity, Intent intent) => activity.CallOnNewIntent(intent);
-        public void CallActivityOnPause(Activity activity) => activity.CallOnPause();
-        public void CallActivityOnResume(Activity activity) => activity.CallOnResume();
-        public void CallActivityOnStop(Activity activity) => activity.CallOnStop();
+        public void CallActivityOnCreate(Activity activity, Bundle icicle) => Looper.MainLooper.Run(() => activity.CallOnCreate(icicle));
+        public void CallActivityOnNewIntent(Activity activity, Intent intent) => Looper.MainLooper.Run(() => activity.CallOnNewIntent(intent));
+        public void CallActivityOnPause(Activity activity) => Looper.MainLooper.Run(() => activity.CallOnPause());
+        public void CallActivityOnResume(Activity activity) => Looper.MainLooper.Run(() => activity.CallOnResume());
+        public void CallActivityOnStop(Activity activity) => Looper.MainLooper.Run(() => activity.CallOnStop());
+        public void RunOnMainSync(Action runner) => Looper.MainLooper.Run(runner);
     }
 
     public class PendingIntent : Java.Lang.Object

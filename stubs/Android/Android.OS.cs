@@ -1,7 +1,9 @@
 // Stand-in for Mono.Android's Android.OS: the device's build (Lollipop; its release from the
-// setting ANDROID_VERSION_RELEASE, else 5.0), handlers on the main looper, which run what is posted
-// at once on the posting thread, and wake locks. Not the real binding.
+// setting ANDROID_VERSION_RELEASE, else 5.0), the main looper, a thread running what is posted to it
+// in turn, handlers on it, and wake locks. Not the real binding.
 using System;
+using System.Collections.Concurrent;
+using System.Runtime.ExceptionServices;
 
 namespace Android.OS
 {
@@ -26,18 +28,74 @@ namespace Android.OS
 
     public class Looper : Java.Lang.Object
     {
+        readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
+        readonly System.Threading.Thread thread;
+
+        Looper()
+        {
+            thread = new System.Threading.Thread(Loop) { Name = "main", IsBackground = true };
+            thread.Start();
+        }
+
         public static Looper MainLooper { get; } = new Looper();
+
+        internal bool IsCurrentThread => System.Threading.Thread.CurrentThread == thread;
+
+        internal void Post(Action action) => queue.Add(action);
+
+        /// <summary>
+        /// Runs the action on this looper's thread and waits for it, passing on what it throws.
+        /// </summary>
+        internal void Run(Action action)
+        {
+            if (IsCurrentThread)
+            {
+                action();
+                return;
+            }
+
+            ExceptionDispatchInfo failure = null;
+            using (var done = new System.Threading.ManualResetEventSlim())
+            {
+                Post(() =>
+                {
+                    try { action(); }
+                    catch (Exception ex) { failure = ExceptionDispatchInfo.Capture(ex); }
+                    finally { done.Set(); }
+                });
+                done.Wait();
+            }
+            failure?.Throw();
+        }
+
+        void Loop()
+        {
+            foreach (var action in queue.GetConsumingEnumerable())
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception ex)
+                {
+                    Android.Util.Log.Error("AndroidRuntime", "Exception on main: " + ex);
+                }
+            }
+        }
     }
 
     public class Handler : Java.Lang.Object
     {
+        readonly Looper looper;
+
         public Handler(Looper looper)
         {
+            this.looper = looper;
         }
 
         public bool Post(Action action)
         {
-            action();
+            looper.Post(action);
             return true;
         }
     }

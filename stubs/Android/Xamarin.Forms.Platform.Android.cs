@@ -1,7 +1,7 @@
 // Stand-in for Xamarin.Forms.Platform.Android (FormsAppCompatActivity, Forms.Init) and for
 // Plugin.CurrentActivity. Forms.Init makes Xamarin.Forms usable here: platform services with
-// RuntimePlatform "Android", work for the main thread run at once on the calling thread, timers and
-// the animation ticker on .NET timers, and a system resources provider. The activity shows the
+// RuntimePlatform "Android", work for the main thread run on the main looper, timers and the
+// animation ticker on .NET timers signalling through it, and a system resources provider. The activity shows the
 // application's main page (rendered, so alerts show) when it first resumes. Not the real library.
 using System;
 using System.Collections.Generic;
@@ -80,7 +80,7 @@ namespace Xamarin.Forms
         {
             Timer timer;
 
-            protected override void EnableTimer() => timer = new Timer(_ => SendSignals(16), null, 0, 16);
+            protected override void EnableTimer() => timer = new Timer(_ => Looper.MainLooper.Post(() => SendSignals(16)), null, 0, 16);
 
             protected override void DisableTimer() => timer?.Dispose();
         }
@@ -89,13 +89,13 @@ namespace Xamarin.Forms
         {
             static readonly HashSet<Timer> timers = new HashSet<Timer>();
 
-            public bool IsInvokeRequired => false;
+            public bool IsInvokeRequired => !Looper.MainLooper.IsCurrentThread;
 
             public string RuntimePlatform => Device.Android;
 
             public OSAppTheme RequestedTheme => OSAppTheme.Unspecified;
 
-            public void BeginInvokeOnMainThread(Action action) => action();
+            public void BeginInvokeOnMainThread(Action action) => Looper.MainLooper.Post(action);
 
             public Ticker CreateTicker() => new TimerTicker();
 
@@ -135,14 +135,14 @@ namespace Xamarin.Forms
             public void StartTimer(TimeSpan interval, Func<bool> callback)
             {
                 Timer timer = null;
-                timer = new Timer(_ =>
+                timer = new Timer(_ => Looper.MainLooper.Post(() =>
                 {
                     if (callback())
                         return;
                     lock (timers)
                         timers.Remove(timer);
                     timer.Dispose();
-                });
+                }));
                 lock (timers)
                     timers.Add(timer);
                 timer.Change(interval, interval);
