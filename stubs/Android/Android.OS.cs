@@ -1,6 +1,6 @@
 // Stand-in for Mono.Android's Android.OS: the device's build (Lollipop; its release from the
 // setting ANDROID_VERSION_RELEASE, else 5.0), the main looper, a thread running what is posted to it
-// in turn, handlers on it, and wake locks. Not the real binding.
+// in turn (awaits started there resume there, as on Android), handlers on it, and wake locks. Not the real binding.
 using System;
 using System.Collections.Concurrent;
 using System.Runtime.ExceptionServices;
@@ -70,6 +70,7 @@ namespace Android.OS
 
         void Loop()
         {
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new LooperContext(this));
             foreach (var action in queue.GetConsumingEnumerable())
             {
                 try
@@ -82,6 +83,20 @@ namespace Android.OS
                 }
             }
         }
+    }
+
+    class LooperContext : System.Threading.SynchronizationContext
+    {
+        readonly Looper looper;
+
+        public LooperContext(Looper looper)
+        {
+            this.looper = looper;
+        }
+
+        public override void Post(System.Threading.SendOrPostCallback d, object state) => looper.Post(() => d(state));
+
+        public override void Send(System.Threading.SendOrPostCallback d, object state) => looper.Run(() => d(state));
     }
 
     public class Handler : Java.Lang.Object
