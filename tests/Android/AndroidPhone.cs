@@ -50,6 +50,7 @@ namespace Vallavex.Tests.Android
         }
 
         private readonly IPlatformServices formsPlatform = Device.PlatformServices;
+        private readonly ConcurrentBag<Tag> tags = new ConcurrentBag<Tag>();
 
         public AndroidPhone(bool shopChest = false)
         {
@@ -77,6 +78,7 @@ namespace Vallavex.Tests.Android
             var tag = new Tag(Convert.FromHexString(uid), nfcA, tech == null ? "android.nfc.tech.MifareClassic" : Java.Lang.Class.FromType(tech).Name);
             var adapter = ((NfcManager)global::Android.App.Application.Context.GetSystemService(Context.NfcService)).DefaultAdapter;
             Assert.True(adapter.Discover(tag));
+            tags.Add(tag);
             return tag;
         }
 
@@ -105,6 +107,11 @@ namespace Vallavex.Tests.Android
 
         public void Dispose()
         {
+            // A tag a failed test left in the field is taken away, so the next test finds the
+            // reader taking tags again once its tag thread has seen it go.
+            foreach (var tag in tags)
+                tag.Remove();
+            global::System.Threading.Thread.Sleep(200);
             System.CallActivityOnPause(Activity);
             System.CallActivityOnStop(Activity);
             Device.PlatformServices = formsPlatform;
