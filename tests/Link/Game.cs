@@ -66,9 +66,9 @@ namespace Vallavex.Tests.Link
 
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("ANDROID_BLUETOOTH_BONDED", null);
             client?.Dispose();
             listener.Stop();
-            Environment.SetEnvironmentVariable("ANDROID_BLUETOOTH_BONDED", null);
         }
     }
 }
