@@ -19,13 +19,15 @@ namespace AndroidHost
 {
     public static class Program
     {
-        const string Usage = "commands: tag ultralight|desfire|classic <uidhex>, untag, tap chest|help|options, tab reader|library, answer <text>, proximity near|far, quit";
+        const string Usage = "commands: tag ultralight|desfire|classic <uidhex>, untag, tap chest|help|options|filter, tab reader|library, select <code>, answer <text>, proximity near|far, quit";
         static readonly string[] ToolbarItems = { "chest", "connectivity", "help", "options" };
+        static readonly string[] LibraryToolbarItems = { "filter" };
         static readonly object screen = new object();
         static AlertArguments alert;
         static ActionSheetArguments actionSheet;
         static Card shownCard;
         static Timer cardPrinter;
+        static Timer groupsPrinter;
 
         public static void Main(string[] args)
         {
@@ -44,12 +46,15 @@ namespace AndroidHost
                 Console.WriteLine($"action sheet: {a.Title} [{string.Join(" / ", a.Buttons)}{(a.Cancel == null ? "" : " / " + a.Cancel)}]");
             });
             cardPrinter = new Timer(_ => PrintCard());
+            groupsPrinter = new Timer(_ => PrintGroups());
 
             var system = new Instrumentation();
             system.CallActivityOnCreate(activity, null);
             Xamarin.Forms.Application.Current.ModalPushed += (s, e) => Console.WriteLine("popup: " + e.Modal.GetType().Name);
             Xamarin.Forms.Application.Current.ModalPopped += (s, e) => Console.WriteLine("popup closed: " + e.Modal.GetType().Name);
             App.Locator.CardDetailsViewModel.PropertyChanged += CardDetails_PropertyChanged;
+            var library = App.Locator.LibraryViewModel;
+            library.EditionGroups.CollectionChanged += (s, e) => groupsPrinter.Change(300, Timeout.Infinite);
             var viewModel = App.Locator.RemoteNfcViewModel;
             viewModel.PropertyChanged += (s, e) => { if (e.PropertyName == "Reader") WatchReader(viewModel.Reader); };
             WatchReader(viewModel.Reader);
@@ -85,7 +90,8 @@ namespace AndroidHost
                             break;
 
                         case "tap":
-                            var item = tabs.CurrentPage.ToolbarItems.ElementAtOrDefault(Array.IndexOf(ToolbarItems, arg));
+                            var names = tabs.CurrentPage == tabs.Children[1] ? LibraryToolbarItems : ToolbarItems;
+                            var item = tabs.CurrentPage.ToolbarItems.ElementAtOrDefault(Array.IndexOf(names, arg));
                             if (item?.Command != null && item.Command.CanExecute(null))
                                 item.Command.Execute(null);
                             else
@@ -101,6 +107,15 @@ namespace AndroidHost
                                 next.SendAppearing();
                             }
                             Console.WriteLine("page: " + next.GetType().Name);
+                            break;
+
+                        case "select":
+                            // As a tap on the row: the list's ItemSelected runs the page's CardSelectedCommand.
+                            var card = library.EditionGroups.SelectMany(group => group).FirstOrDefault(c => c.Code == arg);
+                            if (card == null)
+                                Console.WriteLine("nothing in the list has the code " + arg);
+                            else
+                                tabs.Children[1].FindByName<ListView>("CardsListView").SelectedItem = card;
                             break;
 
                         case "answer":
@@ -175,6 +190,19 @@ namespace AndroidHost
             }
             shownCard = card;
             cardPrinter.Change(300, Timeout.Infinite);
+        }
+
+        /// <summary>
+        /// The library's list, once its groups have settled.
+        /// </summary>
+        static void PrintGroups()
+        {
+            foreach (var group in App.Locator.LibraryViewModel.EditionGroups.ToList())
+            {
+                Console.WriteLine("edition: " + group.Title);
+                foreach (var card in group.ToList())
+                    Console.WriteLine($"  {card.Name} ({card.Code}) edition {card.Edition} id {card.Id}");
+            }
         }
 
         /// <summary>
