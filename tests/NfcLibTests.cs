@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Cyvatec.Communication.NFC.Lib;
 using Cyvatec.Communication.NFC.Lib.AppManager;
+using Cyvatec.Communication.NFC.Lib.Core;
+using Cyvatec.Communication.NFC.Lib.Event;
 using Cyvatec.Communication.NFC.Reader.Model;
 using Cyvatec.Communication.Security.Core;
 using NfcReader;
@@ -65,6 +68,30 @@ namespace Vallavex.Tests
             reader.Remove();
 
             Assert.Equal(new[] { "ProviderReady SimulatedReader", "CardDetected SimulatedReader", "CardLost" }, events);
+        }
+
+        [Fact]
+        public void ReaderFoundAgainOrAnotherLostKeepsTheReaderAndItsCardEvents()
+        {
+            lib.AutoInitialize();
+            var readerLost = (ReadersLostEventHandler)typeof(SimulatedReader).GetField("ReaderLost", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(reader);
+            readerLost(reader, new ReaderLostEventArgs("SIM1", "OtherReader"));
+            Present(Champion, ETagTypes.DESFire);
+
+            Assert.Equal(new[] { "ProviderReady SimulatedReader", "CardDetected SimulatedReader" }, events);
+        }
+
+        [Fact]
+        public void ReleasingTwiceAndRestartingThePortLooperAtOnceDoNotThrow()
+        {
+            lib.Release();
+            lib.Release();
+
+            var looper = new ComPortLooperThread(null, null);
+            looper.Start();
+            looper.Stop();
+            looper.Start();
+            looper.Stop();
         }
 
         [Fact]

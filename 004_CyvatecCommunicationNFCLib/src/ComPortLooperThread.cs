@@ -42,7 +42,9 @@ namespace Cyvatec.Communication.NFC.Lib
         public void Start()
         {
             IsRunning = true;
-            Worker.RunWorkerAsync();
+            // A worker still in its sleep after Stop sees the flag set again and keeps looping.
+            if (!Worker.IsBusy)
+                Worker.RunWorkerAsync();
         }
 
         private void ComPortLooperThread_DoWork(object sender, DoWorkEventArgs e)
@@ -52,15 +54,13 @@ namespace Cyvatec.Communication.NFC.Lib
                 List<string> newComPorts = SerialPort.GetPortNames().ToList();
                 Log("Start ComPortList" + newComPorts.ToArray().StringArrayToString());
                 IEnumerable<string> devicesArrived = newComPorts.Except(ComPortList);
+                IEnumerable<string> devicesRemoved = ComPortList.Except(newComPorts);
                 if (devicesArrived.Count() > 0)
                 {
                     Log("Arrived : " + devicesArrived.ToArray().StringArrayToString());
-                    // The baseline is replaced before the removal check, so a poll that sees one
-                    // port added and another removed raises only DeviceArrived.
                     ComPortList = newComPorts;
                     DeviceArrived?.Invoke(this, EventArgs.Empty);
                 }
-                IEnumerable<string> devicesRemoved = ComPortList.Except(newComPorts);
                 if (devicesRemoved.Count() > 0)
                 {
                     Log("Removed : " + devicesRemoved.ToArray().StringArrayToString());

@@ -270,8 +270,9 @@ namespace Cyvatec.Communication.NFC.Lib
 		
 		public void Release()
 		{
-			// Requires an initialized reader, because Dispose dereferences Monitor.
-			Dispose();
+			// Does nothing when no reader is initialized, because Dispose dereferences Monitor.
+			if (Monitor != null)
+				Dispose();
 		}
 
 		#endregion
@@ -293,10 +294,6 @@ namespace Cyvatec.Communication.NFC.Lib
 				// port "COM3" give "usb/R1:COM3". Removing an absent key does nothing.
 				ReadersAvailable.Remove(ReaderURI(sender, reader.Value, reader.Key));
             }
-
-            // Drops every CardDetected and CardLost subscriber, including NFCCardLib's, on any
-            // loss handled here, even when the lost reader was not the active one.
-            DisconnectEvents();
 
             // ReaderInitialized holds a port name and ReadersLost is keyed by port, so the two
             // compare directly.
@@ -376,9 +373,8 @@ namespace Cyvatec.Communication.NFC.Lib
 			{
                 foreach (KeyValuePair<string, string> item in args.Readers)
                 {
-					// Add throws ArgumentException if the same reader and port are reported again
-					// before being removed.
-					ReadersAvailable.Add(sender.ConnectorName + "/" + item.Value + ":" + item.Key, item.Value);
+					// A reader and port reported again before being removed keep their one entry.
+					ReadersAvailable[sender.ConnectorName + "/" + item.Value + ":" + item.Key] = item.Value;
                 }
 
                 InitializeFirstReader();
@@ -456,6 +452,7 @@ namespace Cyvatec.Communication.NFC.Lib
 		private void Dispose()
         {
             IsReaderInitialized = false;
+            ReaderInitialized = null;
             // Unhooks before Monitor.Dispose so no device event reaches this adapter during
             // release. Throws NullReferenceException when no monitor exists.
             this.Monitor.CardDetected -= Monitor_CardDetected;

@@ -185,8 +185,7 @@ namespace Cyvatec.Communication.NFC.Lib
 		{
 			this.Adapter = adapter;
 
-			// These subscriptions are made only here. NFCAdapter.DisconnectEvents removes them
-			// when readers are lost under auto initialization.
+			// These subscriptions are made only here.
 			this.Adapter.CardDetected += CardDetected_Handler;
 			this.Adapter.CardLost += CardLost_Handler;
 			this.Adapter.DeviceReady += (s, e) => ProviderReady?.Invoke(this, new ProviderReadyEventArgs(e.Device));

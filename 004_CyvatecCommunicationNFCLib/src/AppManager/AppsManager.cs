@@ -119,10 +119,10 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager
             if (!SubscribePendingAction(command))
             {
                 Log($"ProcessAction => Tag present, execute {command}");
-                // TagConnected is read twice. Both reads must return the same tag for the device
-                // and the tag to match.
-                var currentDevice = FindTagDevice(Adapter.TagConnected);
-                command.Execute(currentDevice, Adapter.TagConnected);
+                // TagConnected is read once, so the device and the tag match.
+                var tag = Adapter.TagConnected;
+                var currentDevice = FindTagDevice(tag);
+                command.Execute(currentDevice, tag);
             }
         }
 

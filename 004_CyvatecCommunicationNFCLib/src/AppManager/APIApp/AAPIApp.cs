@@ -96,6 +96,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp
                                    reader.ReadToEnd(),
                                    anonymousCardFamily,
                                    responseJsonSettings);
+            reader.Close();
 
             // actionName is expected to end with "/"; "get_level/" gives
             // .../cards_updater/{family}/get_level/{uid}/.

@@ -51,9 +51,9 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
 
         protected void SelectChampionApplication(INFCDevice device)
         {
-            AuthApplication authApplication = new AuthApplication();
+            ChampionApplication championApplication = new ChampionApplication();
 
-            var selectApplicationCommand = new SelectApplicationCommand(authApplication.AID);
+            var selectApplicationCommand = new SelectApplicationCommand(championApplication.AID);
             device.SendRawCommand(selectApplicationCommand.BinaryCommand);
         }
 

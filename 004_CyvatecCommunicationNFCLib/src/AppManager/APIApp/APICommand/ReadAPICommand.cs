@@ -84,9 +84,9 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
                 }
                 else
                 {
-                    // Every other web failure, with or without a response, is reported as Other
-                    // here, not as InternetIssue like the sibling commands.
-                    this.OnActionFailed(this.CardAction, tag, CardError.UNKNOWN);
+                    // Every other web failure, with or without a response, is reported as a
+                    // connection failure, like the sibling commands.
+                    this.OnActionFailed(this.CardAction, tag, CardError.CONNECTION_FAILED);
                 }
             }
             

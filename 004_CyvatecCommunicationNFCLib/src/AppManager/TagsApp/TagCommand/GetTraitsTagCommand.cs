@@ -51,6 +51,14 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
             {
                 OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
+            catch (StructureOutOfDateException eStructure)
+            {
+                OnActionFailed(CardAction, tag, CardError.STRUCTURE_OUT_OF_DATE);
+            }
+            catch (ActionFailedException eActionFailed)
+            {
+                OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
+            }
         }
 
         public override string ToString()
