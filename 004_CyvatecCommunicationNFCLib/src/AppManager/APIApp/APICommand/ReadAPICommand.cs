@@ -84,9 +84,9 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
                 }
                 else
                 {
-                    // Every other web failure, with or without a response, is reported as a
-                    // connection failure, like the sibling commands.
-                    this.OnActionFailed(this.CardAction, tag, CardError.CONNECTION_FAILED);
+                    // With no response at all the failure is a connection failure, as in the sibling
+                    // commands; any other status is reported as Other.
+                    this.OnActionFailed(this.CardAction, tag, webResponse == null ? CardError.CONNECTION_FAILED : CardError.UNKNOWN);
                 }
             }
             
