@@ -351,8 +351,8 @@ namespace Vallavex.Mobile.ViewModel
 
         /// <summary>
         /// setupRunning stops re-entry while a link is being brought up. It is cleared when None or
-        /// ShopChest is selected, or when a link reaches ENABLED. If activation fails with
-        /// ActivationState.Dont, the flag is not cleared here.
+        /// ShopChest is selected, when a link reaches ENABLED, or when its radio is unavailable.
+        /// While a radio is being enabled, the flag is not cleared here.
         /// </summary>
         public void SetupReader(Connectivities connectivity)
         {
@@ -784,6 +784,11 @@ namespace Vallavex.Mobile.ViewModel
                 }
                 bluetoothService.Enable();
             }
+            else
+            {
+                // No radio will ever report ENABLED, so setup ends here.
+                setupRunning = false;
+            }
 
             // This also runs after Enable() is requested. The state stays DISABLED until the
             // StateChanged event reports the change.
@@ -831,6 +836,10 @@ namespace Vallavex.Mobile.ViewModel
                     wifiService.Enable();
                 }
             }
+            else
+            {
+                setupRunning = false;
+            }
 
             WifiState = ServiceStates.DISABLED;
             return ActivationState.Dont;
@@ -862,6 +871,8 @@ namespace Vallavex.Mobile.ViewModel
             }
             else if (NfcState == ServiceStates.DISABLED && nfcService != null && nfcService.IsAvailable)
             {
+                // A handler left by an earlier setup while NFC stayed off is not attached twice.
+                nfcService.StateChanged -= NfcService_StateChanged;
                 nfcService.StateChanged += NfcService_StateChanged;
                 if (nfcService.IsEnabled)
                 {

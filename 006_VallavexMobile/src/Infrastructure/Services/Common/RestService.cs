@@ -129,6 +129,7 @@ namespace Vallavex.Mobile.Infrastructure.Services.Common
 
                 // The fresh client carries no Authorization header. GETs made before a later Token
                 // assignment go out without one.
+                client.Dispose();
                 client = new HttpClient();
                 HttpResponseMessage response = await client.PostAsync(uri, content);
 
@@ -160,6 +161,7 @@ namespace Vallavex.Mobile.Infrastructure.Services.Common
                 string jsonString = JsonConvert.SerializeObject(jsonAnonym);
                 HttpContent content = new StringContent(jsonString, Encoding.UTF8, "application/json");
 
+                client.Dispose();
                 client = new HttpClient();
                 HttpResponseMessage response = await client.PostAsync(uri, content);
 
