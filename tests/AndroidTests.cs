@@ -85,13 +85,17 @@ namespace Vallavex.Tests
         }
 
         [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public async Task In_shop_chest_mode_a_chest_shows_and_its_removal_gives_the_reward(bool launchedAsShopChest)
+        [InlineData("launch")]
+        [InlineData("toolbar")]
+        [InlineData("launch while running")]
+        public async Task In_shop_chest_mode_a_chest_shows_and_its_removal_gives_the_reward(string start)
         {
-            using var phone = new AndroidPhone(launchedAsShopChest);
-            if (!launchedAsShopChest)
+            using var phone = new AndroidPhone(start == "launch");
+            if (start == "toolbar")
                 phone.Tap(0);
+            else if (start == "launch while running")
+                new global::Android.App.Instrumentation().CallActivityOnNewIntent(phone.Activity,
+                    new global::Android.Content.Intent(global::Android.App.Application.Context, typeof(Vallavex.Mobile.Droid.MainActivity)).PutExtra("isShopChest", true));
 
             var tag = phone.Tag("desfire", "04C1C2C3C4C5C6");
             await AndroidPhone.Until(() => PopupShown && phone.Details.Card?.Id == 2);

@@ -49,26 +49,36 @@ namespace Vallavex.Mobile.Droid.Services.Bluetooth
                     break;
                 case BluetoothAdapter.ActionDiscoveryFinished:
                     bluetoothService.IsScanning = false;
-                    var isDiscoveredOrPrairedConnected = false;
+                    var foundDevices = devices.ToArray();
 
-                    // Devices are tried in the order they were found; the first success stops the
-                    // loop.
-                    foreach (var device in devices)
+                    // Each connect blocks, so the found devices are tried off the main thread.
+                    System.Threading.Tasks.Task.Run(() =>
                     {
-                        if (bluetoothService.TryConnect(device))
+                        var isDiscoveredOrPrairedConnected = false;
+
+                        // Devices are tried in the order they were found; the first success stops
+                        // the loop.
+                        foreach (var device in foundDevices)
                         {
-                            isDiscoveredOrPrairedConnected = true;
-                            break;
+                            if (bluetoothService.TryConnect(device))
+                            {
+                                isDiscoveredOrPrairedConnected = true;
+                                break;
+                            }
                         }
-                    }
+
+                        // With no connection made and the service still active, discovery restarts,
+                        // so scanning repeats until a device connects. A discoverer still alive in
+                        // a connect attempt goes on with the bonded devices.
+                        if (!isDiscoveredOrPrairedConnected && bluetoothService.IsActivated)
+                        {
+                            bluetoothService.IsScanning = true;
+                            bluetoothService.StartDiscovery();
+                        }
+                    });
 
                     // The list is cleared so the next discovery round starts empty.
                     devices.Clear();
-
-                    // With no connection made and the service still active, discovery restarts, so
-                    // scanning repeats until a device connects.
-                    if (!isDiscoveredOrPrairedConnected && bluetoothService.IsActivated)
-                        bluetoothService.StartDiscovery();
 
                     break;
                 case BluetoothDevice.ActionFound:

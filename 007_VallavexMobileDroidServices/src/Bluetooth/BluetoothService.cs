@@ -198,6 +198,7 @@ namespace Vallavex.Mobile.Droid.Services.Bluetooth
                 {
                     connectedThread.MessageReceived -= ConnectedThread_MessageReceived;
                     connectedThread.ConnectionLost -= ConnectedThread_ConnectionLost;
+                    connectedThread = null;
                 }
 
                 // Discovery restarts only when the service is activated and the adapter is on.

@@ -179,6 +179,8 @@ namespace Vallavex.Mobile.Droid.Services.Bluetooth
             {
                 if (ex.Message != null)
                     Log.Error(TAG, ex.Message);
+                // A socket that did not connect is closed before the next attempt makes another.
+                bluetoothSocket?.Close();
             }
 
             return false;

@@ -13,13 +13,16 @@ namespace Vallavex.Mobile.Droid.Services.Common
         private global::Android.OS.PowerManager.WakeLock wakeLock;
 
         /// <summary>
-        /// Returns false if the wake lock cannot be created or acquired. Each call makes a new lock
-        /// and drops the reference to any earlier one.
+        /// Returns false if the wake lock cannot be created or acquired. While a lock is held, a
+        /// call keeps it and makes no other.
         /// </summary>
         public bool KeepScreenAwake()
         {
             lock (wakeLockLock)
             {
+                if (this.wakeLock != null)
+                    return true;
+
                 try
                 {
                     PowerManager pm = (PowerManager)Application.Context.GetSystemService(Context.PowerService);

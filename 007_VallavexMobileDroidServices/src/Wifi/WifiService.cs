@@ -90,7 +90,7 @@ namespace Vallavex.Mobile.Droid.Services.Wifi
       if (IsEnabled)
         State = ServiceStates.ENABLED;
       else
-        isActivated = true;
+        State = ServiceStates.DISABLED;
     }
 
     internal void StartDiscovery()
@@ -109,6 +109,8 @@ namespace Vallavex.Mobile.Droid.Services.Wifi
       catch (System.Exception ex)
       {
         Log.Error(TAG, "Error at starting discovery: {0}", ex);
+        // Cleared so that a later start tries again.
+        discoverer = null;
       }
     }
 
@@ -122,6 +124,7 @@ namespace Vallavex.Mobile.Droid.Services.Wifi
         {
           connectedThread.MessageReceived -= ConnectedThread_MessageReceived;
           connectedThread.ConnectionLost -= ConnectedThread_ConnectionLost;
+          connectedThread = null;
         }
         
         // Discovery restarts only while the service is activated and Wi-Fi is on. Otherwise the

@@ -106,9 +106,10 @@ namespace Vallavex.Mobile.Droid
             {
                 bool isShopChest = intent.GetBooleanExtra("isShopChest", false);
                 if (isShopChest)
-                    App.Locator.RemoteNfcViewModel.SetupReader(Connectivities.Bluetooth);
+                    App.Locator.RemoteNfcViewModel.SetupReader(Connectivities.ShopChest);
 
-                if (nfcService.IsActivated)
+                // Only a tag dispatch intent carries a tag for the service to read.
+                if (nfcService.IsActivated && intent.GetParcelableExtra(NfcAdapter.ExtraTag) != null)
                 {
                     nfcService.OnNewIntent(intent);
                 }
