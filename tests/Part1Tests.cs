@@ -94,6 +94,17 @@ namespace Vallavex.Tests
         }
 
         [Fact]
+        public void Condition_of_an_element_other_than_16_reads_back_the_same()
+        {
+            var condition = new Condition(3, 26, new Expression(26, new byte[] { 3, 0, 200, 7 }), 1, MakeEvent().Conditions[0].Effects);
+
+            var bytes = condition.ToBytes();
+
+            Assert.Equal(condition, new Condition(ref bytes));
+            Assert.Empty(bytes);
+        }
+
+        [Fact]
         public void Expression_packs_6_bit_codes_and_an_8_bit_value_after_0()
         {
             Assert.Equal(new byte[] { 0x0C, 0x0C, 0x81, 0xC0 }, new Expression(26, new byte[] { 3, 0, 200, 7 }).ToBytes());

@@ -17,10 +17,8 @@ namespace Cyvatec.Serializer.Abstraction {
     public static byte[] Reverse (byte[] bytes) {
       byte[] result = new byte[bytes.Length];
 
-      if (BitConverter.IsLittleEndian) {
-        for (int i = 0; i < bytes.Length; i++) {
-          result[i] = Reverse(bytes[i]);
-        }
+      for (int i = 0; i < bytes.Length; i++) {
+        result[i] = Reverse(bytes[i]);
       }
 
       return result;

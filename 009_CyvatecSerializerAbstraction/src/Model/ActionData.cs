@@ -170,7 +170,8 @@ namespace Cyvatec.Serializer.Abstraction.Model
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Built from fields Equals compares, so equal data hash alike.
+            return HashCode.Combine(NbElements, Uses, Cost);
         }
 
         public byte[] ToBytes()

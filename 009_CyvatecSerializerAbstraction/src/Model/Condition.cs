@@ -11,9 +11,8 @@ namespace Cyvatec.Serializer.Abstraction.Model
     {
         public Condition(byte element, byte termeSize, Expression terme, byte nbEffects, Effect[] effects)
         {
-            // An element other than the field default of 16 adds one byte to headerSize.
+            // The element is kept apart from the layout: the size byte is the only header byte.
             headerSize = 1;
-            if(element != 16)headerSize++;
             this.element = element;
             this.termeSize = termeSize;
             this.terme = terme;
@@ -81,12 +80,12 @@ namespace Cyvatec.Serializer.Abstraction.Model
             // The effect count sits right after the expression's padded bytes.
             tab[pad + headerSize] = nbEffects;
 
-            byte j = (byte)(pad + headerSize + 1);
+            int j = pad + headerSize + 1;
             for (byte i = 0; i < nbEffects; i++)
             {
                 byte[] temp = effects[i].ToBytes();
                 Buffer.BlockCopy(temp, 0, tab, j, temp.Length);
-                j += (byte)temp.Length;
+                j += temp.Length;
             }
             
             return tab;
@@ -122,8 +121,8 @@ namespace Cyvatec.Serializer.Abstraction.Model
         }
         public override int GetHashCode()
         {
-
-            return base.GetHashCode();
+            // Built from fields Equals compares, so equal conditions hash alike.
+            return HashCode.Combine(termeSize, nbEffects);
         }
 
         private byte headerSize;

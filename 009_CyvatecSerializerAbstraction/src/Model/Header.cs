@@ -73,7 +73,12 @@ namespace Cyvatec.Serializer.Abstraction.Model
 
         public override bool Equals(object obj)
         {
-            var item = (Header)obj;
+            var item = obj as Header;
+            if (item == null)
+            {
+                return false;
+            }
+
             if (Family != item.Family)
             {
                 return false;
