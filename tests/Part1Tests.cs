@@ -208,6 +208,8 @@ namespace Vallavex.Tests
                 "90CA000005030201" + "1B82" + "00"
             },
             { new SelectNdefTagApplicationCommand(), "00A4040007D276000085010100" },
+            { new SelectCapabilityContainerCommand(), "00A4000C02E103" },
+            { new SelectNdefDataFileCommand(new byte[] { 0xE1, 0x04 }, 0), "00A4000C02E10400" },
         };
 
         [Theory]

@@ -7,7 +7,7 @@ namespace WSCT.DESFireEv1.Commands
     /// </summary>
     public class SelectCapabilityContainerCommand : CommandAPDU
     {
-        public SelectCapabilityContainerCommand() : base(0x00, 0xA4, 0x04, 0x0C)
+        public SelectCapabilityContainerCommand() : base(0x00, 0xA4, 0x00, 0x0C)
         {
             Udc = new byte[] {0xE1, 0x03};
         }
