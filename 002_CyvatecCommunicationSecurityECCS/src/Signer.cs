@@ -6,7 +6,6 @@ using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Crypto.Signers;
 using Org.BouncyCastle.Math;
-using Org.BouncyCastle.Math.EC;
 using System.IO;
 using System.Linq;
 
@@ -35,7 +34,6 @@ namespace Cyvatec.Communication.Security.ECCSignature
 		private AsymmetricKeyParameter PreparePublicKey(byte[] pubK)
 		{
 			ECDomainParameters domainParameters = new ECDomainParameters(ecp.Curve, ecp.G, ecp.N);
-			FpCurve curve = (FpCurve)ecp.Curve;
 			// Accepts 25-byte compressed (02/03 prefix) or 49-byte uncompressed (04 prefix)
 			// points.
 			return new ECPublicKeyParameters(ecp.Curve.DecodePoint(pubK), domainParameters);
