@@ -4,11 +4,11 @@ using Cyvatec.Communication.NFC.Lib.Applications;
 using Cyvatec.Communication.NFC.Lib.Core;
 using Cyvatec.Communication.NFC.Lib.Exceptions;
 using Cyvatec.Communication.NFC.Lib.Files;
+using Cyvatec.Communication.NFC.Lib.Helpers;
 using Cyvatec.Communication.NFC.Lib.TagType;
 using Cyvatec.Communication.NFC.Reader.Core;
 using Cyvatec.Communication.NFC.Reader.Exceptions;
 using System;
-using System.Security.Cryptography.X509Certificates;
 using WSCT.DESFireEv1.Commands;
 
 namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
@@ -75,11 +75,10 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
         byte[] ReadActionActiveGameFile(INFCDevice device, ITag tag)
         {
             byte firstBlockNumber = 0x04;
-            byte offsetBlockNumber = firstBlockNumber;
             // The end block is the start block plus the file size counted in four-byte blocks.
             // With a size of 48 that is 4 + 12 = 16. The sum is cast to byte, so it wraps past
             // 255.
-            byte[] response = device.SendRawCommand(new byte[] { 0x3A, offsetBlockNumber, (byte)(offsetBlockNumber + (ActiveFile.ACTIVE_FILE_SIZE / 4)) });
+            byte[] response = device.SendRawCommand(new byte[] { (byte)NTagCommands.FAST_READ, firstBlockNumber, (byte)(firstBlockNumber + (ActiveFile.ACTIVE_FILE_SIZE / 4)) });
 
             ActiveFile _activeFile = new ActiveFile(response);
             // On this path certification is checked first, so a chip that fails several checks
@@ -89,7 +88,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                 throw new FileUncertifiedException();
             }
 
-            Console.WriteLine("----------------------File Certified--------------------"); ;
+            Console.WriteLine("----------------------File Certified--------------------");
 
             if (!_activeFile.IsUpToDate)
                 throw new FileOutOfDateException(_activeFile.Version);
