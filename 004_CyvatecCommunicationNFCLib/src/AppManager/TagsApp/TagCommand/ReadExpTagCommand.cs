@@ -29,8 +29,6 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                 // The read below depends on this selection being in effect.
                 device.SendRawCommand(_selectGameApplicationCommand.BinaryCommand);
 
-                LevelFile _levelFile = new LevelFile();
-
                 ReadDataCommand _readHeaderFileCommand = new ReadDataCommand(StuffFile.STUFF_FILE_ID, 0, StuffFile.STUFF_FILE_SIZE);
                 byte[] response = device.SendRawCommand(_readHeaderFileCommand.BinaryCommand);
 
