@@ -38,8 +38,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
                 }
                 catch (JsonSerializationException)
                 {
-                    var dataObject = anonymousDataObject;
-                    tag.Payload = BitConverter.GetBytes(dataObject.Faction);
+                    tag.Payload = BitConverter.GetBytes(anonymousDataObject.Faction);
                 }
                 this.OnActionSucceeded(this.CardAction, tag);
             }
