@@ -59,7 +59,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
 
             Array.Copy(stringBytes, buffer, stringBytes.Length);
             // The final byte is always 0x03, placed after the text.
-            buffer[buffer.Length - 1] = (byte)0x03;
+            buffer[buffer.Length - 1] = 0x03;
 
             return buffer;
         }
