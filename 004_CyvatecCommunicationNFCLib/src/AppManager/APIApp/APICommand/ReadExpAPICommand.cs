@@ -69,11 +69,11 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
                 // The payload carries Level. int.Parse throws on "", non-digits, null or values
                 // outside int range, and each of these is reported as Other. Parsing uses the
                 // current culture.
-                int exp_ = int.Parse(data.Level);
+                int level = int.Parse(data.Level);
 
                 // The level becomes 4 bytes in machine byte order: level 12 gives 0C 00 00 00 on
                 // little-endian.
-                tag.Payload = BitConverter.GetBytes(exp_);
+                tag.Payload = BitConverter.GetBytes(level);
                 this.OnActionSucceeded(this.CardAction, tag);
             }
             // Web exceptions.
