@@ -45,7 +45,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                 else
                     OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
-            catch (SendCommandException exception)
+            catch (SendCommandException)
             {
                 // A transport exception is reported as CommunicationIssue, the same error as a
                 // refused write. Other exception types are not caught here.

@@ -42,11 +42,11 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                 else
                     OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
-            catch (SendCommandException exception)
+            catch (SendCommandException)
             {
                 OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
-            catch (ActionFailedException ex)
+            catch (ActionFailedException)
             {
                 // ActionFailedException is caught here as well, so it never reaches the caller.
                 OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);

@@ -26,7 +26,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                 tag.Payload = BitConverter.GetBytes((int)response[0]);
                 OnActionSucceeded(CardAction, tag);
             }
-            catch (SendCommandException eSendCommand)
+            catch (SendCommandException)
             {
                 OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }

@@ -32,7 +32,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                 tag.Payload = BitConverter.GetBytes((int)BitConverter.ToInt16(response, 0));
                 OnActionSucceeded(CardAction, tag);
             }
-            catch (SendCommandException eSendCommand)
+            catch (SendCommandException)
             {
                 OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }

@@ -31,7 +31,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                 tag.Payload = BitConverter.GetBytes(response[0] == 0x01);
                 OnActionSucceeded(CardAction, tag);
             }
-            catch (SendCommandException eSendCommand)
+            catch (SendCommandException)
             {
                 OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }

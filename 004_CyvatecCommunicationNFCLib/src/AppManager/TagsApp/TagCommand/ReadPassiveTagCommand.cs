@@ -50,15 +50,15 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                         OnActionSucceeded(CardAction, tag);
                 }
             }
-            catch (SendCommandException eSendCommand)
+            catch (SendCommandException)
             {
                 OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
-            catch (StructureOutOfDateException eStructure)
+            catch (StructureOutOfDateException)
             {
                 OnActionFailed(CardAction, tag, CardError.STRUCTURE_OUT_OF_DATE);
             }
-            catch (ActionFailedException eActionFailed)
+            catch (ActionFailedException)
             {
                 OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }

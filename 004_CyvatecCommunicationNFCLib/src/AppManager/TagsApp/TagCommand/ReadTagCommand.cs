@@ -40,28 +40,28 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                 tag.Payload = data;
                 OnActionSucceeded(CardAction, tag);
             }
-            catch (SendCommandException eSendCommand)
+            catch (SendCommandException)
             {
                 OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
-            catch (FileUncompleteException eFileUncomplete)
+            catch (FileUncompleteException)
             {
                 OnActionFailed(CardAction, tag, CardError.FILE_UNCOMPLETE);
             }
-            catch (FileOutOfDateException eFileOutOfDate)
+            catch (FileOutOfDateException)
             {
                 OnActionFailed(CardAction, tag, CardError.FILE_VERSION);
             }
-            catch (StructureOutOfDateException eStructure)
+            catch (StructureOutOfDateException)
             {
                 OnActionFailed(CardAction, tag, CardError.STRUCTURE_OUT_OF_DATE);
             }
 
-            catch (FileUncertifiedException eFileUncertified)
+            catch (FileUncertifiedException)
             {
                 OnActionFailed(CardAction, tag, CardError.UNCERTIFIED);
             }
-            catch (ActionFailedException eActionFailed)
+            catch (ActionFailedException)
             {
                 OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }

@@ -40,7 +40,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
                 else
                     OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
-            catch (SendCommandException exception)
+            catch (SendCommandException)
             {
                 OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }
