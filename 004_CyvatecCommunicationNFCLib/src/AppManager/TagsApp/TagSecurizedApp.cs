@@ -7,7 +7,7 @@ using Cyvatec.Communication.Security.Core;
 namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
 {
     /// <summary>
-    /// Builds secured commands. Each one receives the Auth or Meta security from the Securities
+    /// Builds secured commands. Each one receives the DESFire or NTag security from the Securities
     /// dictionary, cast to the interface that command expects.
     /// </summary>
     public class TagSecurizedApp : ATagApp, ISecurizedApp
@@ -19,7 +19,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
 
         #region Property
         /// <summary>
-        /// Must contain Auth and Meta entries. Otherwise the SessionToken setter and the factory
+        /// Must contain DESFire and NTag entries. Otherwise the SessionToken setter and the factory
         /// methods throw KeyNotFoundException, and an entry of the wrong type throws
         /// InvalidCastException on the cast.
         /// </summary>
@@ -31,7 +31,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
         public string SessionToken
         {
             get { return sessionToken; }
-            // Only the Auth and Meta securities get the token. Any other entries in Securities
+            // Only the DESFire and NTag securities get the token. Any other entries in Securities
             // keep their previous token.
             set
             {
@@ -66,7 +66,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
         #region ISecurizedApp
 
         /// <summary>
-        /// Auth must be an IDESFireSecurity.
+        /// The DESFire entry must be an IDESFireSecurity.
         /// </summary>
         public IActionCommand WriteAuth()
         {
@@ -83,7 +83,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
         }
 
         /// <summary>
-        /// Meta must be an INTagSecurity.
+        /// The NTag entry must be an INTagSecurity.
         /// </summary>
         public IActionCommand SetFaction(int faction)
         {
@@ -126,7 +126,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
         }
 
         /// <summary>
-        /// Needs both securities, so Auth and Meta must both be present and correctly typed.
+        /// Needs both securities, so DESFire and NTag must both be present and correctly typed.
         /// </summary>
         public IActionCommand AugmentLevel()
         {
@@ -214,7 +214,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp
         }
 
         /// <summary>
-        /// Uses both the Auth and Meta securities.
+        /// Uses both the DESFire and NTag securities.
         /// </summary>
         public IActionCommand Format()
         {

@@ -9,7 +9,7 @@ using Cyvatec.Communication.NFC.Reader.Exceptions;
 namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
 {
     /// <summary>
-    /// Writes the faction through the NTag (Meta) security.
+    /// Writes the faction through the NTag security.
     /// </summary>
     public class SetFactionTagCommand : SetFactionActionCommand
     {
