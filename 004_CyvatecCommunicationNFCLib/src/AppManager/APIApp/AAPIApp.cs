@@ -80,7 +80,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp
             cardFamilyRequest.Headers.Add(HttpRequestHeader.Authorization, this.SessionToken);
 
             // A non-success HTTP status throws WebException, which the API commands report as
-            // NotRegistered.
+            // INVALID_TAG.
             var cardFamilyResponse = (HttpWebResponse)cardFamilyRequest.GetResponse();
 
             var reader = new StreamReader(cardFamilyResponse.GetResponseStream());

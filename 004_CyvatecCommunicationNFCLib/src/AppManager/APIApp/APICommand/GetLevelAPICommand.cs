@@ -32,7 +32,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
 
                 var anonymousDataObject = new { Level = 0 };
                 // Unlike the faction command, a JSON error here is not recovered and ends as an
-                // Unknown failure.
+                // UNKNOWN failure.
                 var dataObject = JsonConvert.DeserializeAnonymousType(data, anonymousDataObject);
                 tag.Payload = BitConverter.GetBytes(dataObject.Level);
                 this.OnActionSucceeded(this.CardAction, tag);

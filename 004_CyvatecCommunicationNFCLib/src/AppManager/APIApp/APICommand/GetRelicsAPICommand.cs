@@ -81,7 +81,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
                 {
                     // Slots are zero-based: slot 0 fills bytes 0–3 and slot 9 fills bytes 36–39.
                     // Array.Copy throws for a negative slot, a slot of 10 or more, or a relic
-                    // shorter than 4 bytes, and the whole read then fails as Other. A non-numeric
+                    // shorter than 4 bytes, and the whole read then fails as UNKNOWN. A non-numeric
                     // slot throws FormatException. Only the first 4 bytes of a longer relic are
                     // copied.
                     Array.Copy(StringHelper.StringToByteArray(relic.Relic), 0, buffer, int.Parse(relic.Slot) * 4, 4);

@@ -73,7 +73,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
                 {
                     // Slots here start at 1: slot 1 fills bytes 0–3 and slot 10 fills bytes 36–39.
                     // Slot 0 gives offset -4 and slot 11 runs past the end. Array.Copy throws in
-                    // both cases, and for a skin shorter than 4 bytes, so the read fails as Other.
+                    // both cases, and for a skin shorter than 4 bytes, so the read fails as UNKNOWN.
                     // For duplicate slots, the later entry wins.
                     Array.Copy(StringHelper.StringToByteArray(skin.Skin), 0, buffer, (int.Parse(skin.Slot) - 1) * 4, 4);
                 }

@@ -81,7 +81,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
                 {
                     // Slots are zero-based: slot 0 fills bytes 0–3 and slot 9 fills bytes 36–39.
                     // Array.Copy throws for a negative slot, a slot of 10 or more, or a trait
-                    // shorter than 4 bytes, failing the read as Other. A non-numeric slot throws
+                    // shorter than 4 bytes, failing the read as UNKNOWN. A non-numeric slot throws
                     // FormatException. Only the first 4 bytes of a longer trait are copied.
                     Array.Copy(StringHelper.StringToByteArray(trait.Trait), 0, buffer, int.Parse(trait.Slot) * 4, 4);
                 }

@@ -54,7 +54,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
         /// <param name="tag">The card.</param>
         public override void Execute(INFCDevice device, ITag tag)
         {
-            // A WebException is reported as InternetIssue and anything else as Other. An exception
+            // A WebException is reported as CONNECTION_FAILED and anything else as UNKNOWN. An exception
             // thrown by the success callback itself is caught here too and reported as a failure.
             try
             {

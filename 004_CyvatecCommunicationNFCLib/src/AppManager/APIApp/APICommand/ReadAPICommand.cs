@@ -85,7 +85,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
                 else
                 {
                     // With no response at all the failure is a connection failure, as in the sibling
-                    // commands; any other status is reported as Other.
+                    // commands; any other status is reported as UNKNOWN.
                     this.OnActionFailed(this.CardAction, tag, webResponse == null ? CardError.CONNECTION_FAILED : CardError.UNKNOWN);
                 }
             }

@@ -67,7 +67,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
                 var data = JsonConvert.DeserializeAnonymousType(response, exp);
 
                 // The payload carries Level. int.Parse throws on "", non-digits, null or values
-                // outside int range, and each of these is reported as Other. Parsing uses the
+                // outside int range, and each of these is reported as UNKNOWN. Parsing uses the
                 // current culture.
                 int level = int.Parse(data.Level);
 

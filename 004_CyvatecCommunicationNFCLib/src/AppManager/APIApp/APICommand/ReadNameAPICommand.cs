@@ -65,7 +65,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
                 var data = JsonConvert.DeserializeAnonymousType(response, name);
                 // UTF-8 with no terminator and no length limit: "Zed" gives 3 bytes and "é" gives
                 // 2. An empty name gives an empty payload. A JSON null name makes GetBytes throw,
-                // which is reported as Other.
+                // which is reported as UNKNOWN.
                 tag.Payload = Encoding.UTF8.GetBytes(data.Name);
                 this.OnActionSucceeded(this.CardAction, tag);
             }

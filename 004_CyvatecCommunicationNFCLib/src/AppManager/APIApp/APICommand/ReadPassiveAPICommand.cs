@@ -51,7 +51,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.APIApp.APICommand
         /// <param name="tag">The card.</param>
         public override void Execute(INFCDevice device, ITag tag)
         {
-            // A WebException is reported as InternetIssue and anything else as Other, including an
+            // A WebException is reported as CONNECTION_FAILED and anything else as UNKNOWN, including an
             // exception from the success callback.
             try
             {

@@ -47,7 +47,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
             }
             catch (SendCommandException)
             {
-                // A transport exception is reported as CommunicationIssue, the same error as a
+                // A transport exception is reported as CONNECTION_FAILED, the same error as a
                 // refused write. Other exception types are not caught here.
                 OnActionFailed(CardAction, tag, CardError.CONNECTION_FAILED);
             }

@@ -9,7 +9,7 @@ using Cyvatec.Communication.NFC.Lib.Exceptions;
 namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
 {
     /// <summary>
-    /// Reports CommunicationIssue both when the security call returns false and when it throws
+    /// Reports CONNECTION_FAILED both when the security call returns false and when it throws
     /// either of the two caught exceptions.
     /// </summary>
     public class AuthTagCommand : AuthActionCommand

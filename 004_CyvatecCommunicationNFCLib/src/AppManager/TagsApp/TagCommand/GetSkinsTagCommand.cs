@@ -39,7 +39,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
 
 
                 // Freshness is checked before certification, so a file that fails both reports
-                // FILEOUTOFDATE. On either failure tag.Payload is left unchanged.
+                // FILE_VERSION. On either failure tag.Payload is left unchanged.
                 if (!_stuffFile.IsUpToDate)
                     OnActionFailed(CardAction, tag, CardError.FILE_VERSION);
                 else if (!_stuffFile.IsCertified(tag.Uid))

@@ -82,7 +82,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
 
             ActiveFile _activeFile = new ActiveFile(response);
             // On this path certification is checked first, so a chip that fails several checks
-            // reports FILEUNCERTIFIED.
+            // reports UNCERTIFIED.
             if (!_activeFile.IsCertified(tag.Uid))
             {
                 throw new FileUncertifiedException();
@@ -112,7 +112,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
 
             ActiveFile _activeFile = new ActiveFile(response);
             // The order here is the reverse of the raw-block path. Completeness is checked first,
-            // so an incomplete file reports FILEUNCOMPLETED even if it is also uncertified.
+            // so an incomplete file reports FILE_UNCOMPLETE even if it is also uncertified.
             if (!_activeFile.IsComplete)
                 throw new FileUncompleteException(_activeFile.Data);
 

@@ -9,7 +9,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
 {
     /// <summary>
     /// Seals the tag through the DESFire security. A false return and a SendCommandException both
-    /// produce CommunicationIssue.
+    /// produce CONNECTION_FAILED.
     /// </summary>
     public class SealTagCommand : SealActionCommand
     {

@@ -9,7 +9,7 @@ namespace Cyvatec.Communication.NFC.Lib.AppManager.TagsApp.TagCommand
 {
     /// <summary>
     /// Reverses Seal through the same DESFire security. A false return and a SendCommandException
-    /// both produce CommunicationIssue.
+    /// both produce CONNECTION_FAILED.
     /// </summary>
     public class UnSealTagCommand : UnSealActionCommand
     {
