@@ -25,7 +25,7 @@ namespace Vallavex.Mobile.Infrastructure.Services.Common
         /// <summary>
         /// Allow us to assign a type to a key (in the enum) to navigate to.
         /// </summary>
-        void Configure(AppPages mainPage, Type type);
+        void Configure(AppPages pageKey, Type type);
         
         /// <summary>
         /// Allow us to go back to the previous view model binded to the previous page.
