@@ -5,10 +5,10 @@ namespace Vallavex.Mobile.Infrastructure.Services.RemoteNfc
     /// </summary>
     public class TagFoundEventArgs
     {
-        public TagFoundEventArgs(NfcTechs nfcTechs, byte[] uid)
+        public TagFoundEventArgs(NfcTechs nfcTech, byte[] uid)
         {
             Uid = uid;
-            NfcTech = nfcTechs;
+            NfcTech = nfcTech;
         }
 
         public NfcTechs NfcTech { get; private set; }
