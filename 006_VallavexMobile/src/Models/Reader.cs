@@ -106,30 +106,30 @@ namespace Vallavex.Mobile.Models
         /// </summary>
         private ImageSource GetGemsImage(ServiceStates state)
         {
-            var imgName = string.Empty;
+            var suffix = string.Empty;
             switch (state)
             {
                 case ServiceStates.CONNECTED:
-                    imgName = "_c";
+                    suffix = "_c";
                     break;
                 case ServiceStates.DISABLED:
                 default:
-                    imgName = "_d";
+                    suffix = "_d";
                     break;
                 case ServiceStates.ENABLED:
-                    imgName = "_e";
+                    suffix = "_e";
                     break;
                 case ServiceStates.WORKING:
-                    imgName = "_w";
+                    suffix = "_w";
                     break;
                 case ServiceStates.INTERRUPTED:
-                    imgName = "_i";
+                    suffix = "_i";
                     break;
                 case ServiceStates.READING:
-                    imgName = "_r";
+                    suffix = "_r";
                     break;
             }
-            return ImageSourceHelper.GetImageSource("reader_gems" + imgName);
+            return ImageSourceHelper.GetImageSource("reader_gems" + suffix);
         }
         /// <summary>
         /// The text depends on both state and connectivity. ENABLED names Bluetooth or Wifi
