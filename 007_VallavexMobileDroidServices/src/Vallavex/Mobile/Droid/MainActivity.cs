@@ -70,7 +70,7 @@ namespace Vallavex.Mobile.Droid
             nfcService.PollingStarting += NfcService_PollingStarting;
             nfcService.PollingStopping += NfcService_PollingStopping;
 
-            NfcAdpaterBroadcastReceiver nfcBroadcastReceiver = new NfcAdpaterBroadcastReceiver(nfcService);
+            NfcAdapterBroadcastReceiver nfcBroadcastReceiver = new NfcAdapterBroadcastReceiver(nfcService);
             IntentFilter nfcIntentFilter = new IntentFilter(NfcAdapter.ActionAdapterStateChanged);
             // The receivers are registered for the activity's lifetime and are never unregistered
             // in the code shown.

@@ -5,11 +5,11 @@ namespace Vallavex.Mobile.Droid.Services.Nfc
     /// <summary>
     /// Tells the NFC service when the adapter is switched on or off.
     /// </summary>
-    internal class NfcAdpaterBroadcastReceiver : BroadcastReceiver
+    internal class NfcAdapterBroadcastReceiver : BroadcastReceiver
     {
         private readonly NfcService nfcService;
 
-        public NfcAdpaterBroadcastReceiver(NfcService nfcService)
+        public NfcAdapterBroadcastReceiver(NfcService nfcService)
         {
             this.nfcService = nfcService;
         }
