@@ -106,7 +106,7 @@ namespace Vallavex.Mobile.Droid.Services.Nfc
         {
           // The tag left the field before answering, so it is reported as lost and the state goes
           // back to ENABLED.
-          LooseTag();
+          LoseTag();
 
           return;
         }
@@ -133,7 +133,7 @@ namespace Vallavex.Mobile.Droid.Services.Nfc
         }
         catch (Java.IO.IOException) // The tag didn't have any time to respond
         {
-          LooseTag();
+          LoseTag();
 
           return;
         }
@@ -150,7 +150,7 @@ namespace Vallavex.Mobile.Droid.Services.Nfc
       StateChanged?.Invoke(this, ServiceStates.CONNECTED);
     }
 
-    private void LooseTag()
+    private void LoseTag()
     {
       // Raised before TagLost, so TagLost handlers already see ENABLED.
       StateChanged?.Invoke(this, ServiceStates.ENABLED);
@@ -160,7 +160,7 @@ namespace Vallavex.Mobile.Droid.Services.Nfc
 
     private void TagThread_TagLost(ITagThread thread)
     {
-      LooseTag();
+      LoseTag();
     }
   }
 }
