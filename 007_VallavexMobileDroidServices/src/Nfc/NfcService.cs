@@ -83,7 +83,7 @@ namespace Vallavex.Mobile.Droid.Services.Nfc
       byte[] id = tag.GetId();
       String[] techs = tag.GetTechList();
 
-      var techList = NfcTechs.Unknown;
+      var tech = NfcTechs.Unknown;
 
       // Tech names are Java class names. Ultralight is tested first, so a tag listing both
       // Ultralight and IsoDep is treated as Ultralight.
@@ -91,16 +91,16 @@ namespace Vallavex.Mobile.Droid.Services.Nfc
       {
         try
         {
-          MifareUltralight dummyMf = MifareUltralight.Get(tag);
-          dummyMf.Connect();
+          MifareUltralight mifareUltralight = MifareUltralight.Get(tag);
+          mifareUltralight.Connect();
 
           // The thread keeps the connected tech and reports when the tag goes, which is how
           // TagLost is raised while CONNECTED.
-          var thread = new MfUltraTagThread(dummyMf) { Name = "NfcService.TagThread" };
+          var thread = new MfUltraTagThread(mifareUltralight) { Name = "NfcService.TagThread" };
           thread.TagLost += TagThread_TagLost;
           thread.Start();
 
-          techList = NfcTechs.MifareUltralight;
+          tech = NfcTechs.MifareUltralight;
         }
         catch (Java.IO.IOException) // The tag didn't have any time to respond
         {
@@ -129,7 +129,7 @@ namespace Vallavex.Mobile.Droid.Services.Nfc
           thread.TagLost += TagThread_TagLost;
           thread.Start();
 
-          techList = NfcTechs.DESFire;
+          tech = NfcTechs.DESFire;
         }
         catch (Java.IO.IOException) // The tag didn't have any time to respond
         {
@@ -146,7 +146,7 @@ namespace Vallavex.Mobile.Droid.Services.Nfc
       }
 
       // A tag with neither tech still reaches here, reported with NfcTechs.Unknown and its id.
-      TagFound?.Invoke(this, new TagFoundEventArgs(techList, id));
+      TagFound?.Invoke(this, new TagFoundEventArgs(tech, id));
       StateChanged?.Invoke(this, ServiceStates.CONNECTED);
     }
 
