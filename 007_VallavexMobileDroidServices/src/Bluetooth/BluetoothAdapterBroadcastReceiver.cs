@@ -82,8 +82,7 @@ namespace Vallavex.Mobile.Droid.Services.Bluetooth
 
                     break;
                 case BluetoothDevice.ActionFound:
-                    var device1 = (BluetoothDevice)intent.GetParcelableExtra(BluetoothDevice.ExtraDevice);
-                    devices.Add(device1);
+                    devices.Add((BluetoothDevice)intent.GetParcelableExtra(BluetoothDevice.ExtraDevice));
                     break;
             }
         }
