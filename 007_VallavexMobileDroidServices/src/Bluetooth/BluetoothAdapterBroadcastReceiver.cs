@@ -54,7 +54,7 @@ namespace Vallavex.Mobile.Droid.Services.Bluetooth
                     // Each connect blocks, so the found devices are tried off the main thread.
                     System.Threading.Tasks.Task.Run(() =>
                     {
-                        var isDiscoveredOrPrairedConnected = false;
+                        var isDiscoveredOrPairedConnected = false;
 
                         // Devices are tried in the order they were found; the first success stops
                         // the loop.
@@ -62,7 +62,7 @@ namespace Vallavex.Mobile.Droid.Services.Bluetooth
                         {
                             if (bluetoothService.TryConnect(device))
                             {
-                                isDiscoveredOrPrairedConnected = true;
+                                isDiscoveredOrPairedConnected = true;
                                 break;
                             }
                         }
@@ -70,7 +70,7 @@ namespace Vallavex.Mobile.Droid.Services.Bluetooth
                         // With no connection made and the service still active, discovery restarts,
                         // so scanning repeats until a device connects. A discoverer still alive in
                         // a connect attempt goes on with the bonded devices.
-                        if (!isDiscoveredOrPrairedConnected && bluetoothService.IsActivated)
+                        if (!isDiscoveredOrPairedConnected && bluetoothService.IsActivated)
                         {
                             bluetoothService.IsScanning = true;
                             bluetoothService.StartDiscovery();
