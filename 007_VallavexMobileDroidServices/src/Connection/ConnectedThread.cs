@@ -30,18 +30,18 @@ namespace Vallavex.Mobile.Droid.Services.Connection
             // The buffer is reused for every read, so each event gets its own copy of only the
             // bytes read.
             buffer = new byte[1024];
-            int bytesReaded;
+            int bytesRead;
             var zeroByteAttempts = false;
 
             while (true)
             {
                 try
                 {
-                    bytesReaded = connection.InputStream.Read(buffer, 0, buffer.Length);
+                    bytesRead = connection.InputStream.Read(buffer, 0, buffer.Length);
 
                     // One zero-byte read is tolerated after a 200 ms pause; a second in a row is
                     // treated as a dropped socket.
-                    if (bytesReaded == 0)
+                    if (bytesRead == 0)
                     {
                         if (zeroByteAttempts)
                             throw new IOException("Stream.Read returned 0, Socket must be disconnected");
@@ -54,7 +54,7 @@ namespace Vallavex.Mobile.Droid.Services.Connection
                     zeroByteAttempts = false;
                     // Take copies just the filled part, e.g. a 17-byte read gives a 17-element
                     // array, not the whole 1024-byte buffer.
-                    MessageReceived?.Invoke(this, buffer.Take(bytesReaded).ToArray());
+                    MessageReceived?.Invoke(this, buffer.Take(bytesRead).ToArray());
                 }
                 catch (IOException ex)
                 {
