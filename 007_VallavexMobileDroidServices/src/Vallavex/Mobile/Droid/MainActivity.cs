@@ -165,12 +165,12 @@ namespace Vallavex.Mobile.Droid
                     new[] { Java.Lang.Class.FromType(typeof(Android.Nfc.Tech.MifareUltralight)).Name }
                     });
                 }
-                catch (Java.Lang.IllegalStateException e1)
+                catch (Java.Lang.IllegalStateException ex)
                 {
                     // EnableForegroundDispatch throws IllegalStateException when the activity is
                     // not in the foreground; the warning is logged and polling simply does not
                     // receive tags.
-                    Android.Util.Log.Warn("VallavexNfcService", e1.Message);
+                    Android.Util.Log.Warn("VallavexNfcService", ex.Message);
                 }
             }
         }
