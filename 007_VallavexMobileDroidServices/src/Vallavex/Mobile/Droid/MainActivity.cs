@@ -72,8 +72,7 @@ namespace Vallavex.Mobile.Droid
 
             NfcAdapterBroadcastReceiver nfcBroadcastReceiver = new NfcAdapterBroadcastReceiver(nfcService);
             IntentFilter nfcIntentFilter = new IntentFilter(NfcAdapter.ActionAdapterStateChanged);
-            // The receivers are registered for the activity's lifetime and are never unregistered
-            // in the code shown.
+            // The receivers are registered for the activity's lifetime and are never unregistered.
             RegisterReceiver(nfcBroadcastReceiver, nfcIntentFilter);
 
             bluetoothService = DependencyService.Get<IBluetoothService>() as BluetoothService;
