@@ -183,44 +183,44 @@ namespace Cyvatec.Serializer.Abstraction.Model
 
         public byte[] ToBytes()
         {
-            byte temp = 0;
+            byte familyCode = 0;
             switch (Family)
             {
                 // CHAMPION and any value not listed are written as code 0.
                 default: break;
                 case EFamily.ACTION:
-                    temp = 1;
+                    familyCode = 1;
                     break;
                 case EFamily.CONTAINER:
-                    temp = 2;
+                    familyCode = 2;
                     break;
                 case EFamily.RELIC:
-                    temp = 3;
+                    familyCode = 3;
                     break;
                 case EFamily.ARENA:
-                    temp = 5;
+                    familyCode = 5;
                     break;
                 case EFamily.TRAIT:
-                    temp = 6;
+                    familyCode = 6;
                     break;
                 case EFamily.MASTERY:
-                    temp = 7;
+                    familyCode = 7;
                     break;
             }
 
             // Edition must be 0–31, or it overwrites the family bits.
-            var temp2 = new List<byte>() { (byte)((temp << 5) | Edition), Id };
+            var bytes = new List<byte>() { (byte)((familyCode << 5) | Edition), Id };
 
-            temp2.AddRange(SpecialData.ToBytes());
-            temp2.Add(NbEvents);
+            bytes.AddRange(SpecialData.ToBytes());
+            bytes.Add(NbEvents);
             // Gid must be non-null here, or AddRange throws.
-            temp2.AddRange(Gid);
+            bytes.AddRange(Gid);
             foreach (var e in Events)
             {
-                temp2.AddRange(e.ToBytes());
+                bytes.AddRange(e.ToBytes());
             }
 
-            return temp2.ToArray();
+            return bytes.ToArray();
         }
     }
 }
