@@ -50,7 +50,6 @@ namespace Cyvatec.Serializer.Abstraction.Model
         public ActionData(ref byte[] bytes)
         {
             NbElements = 0;
-            NbElements = 0;
             Elements = new byte[NbElements];
             // The masks clear bits 7–4, so Cost is 0–15.
             Cost = bytes[0];
