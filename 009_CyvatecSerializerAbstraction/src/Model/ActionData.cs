@@ -175,7 +175,7 @@ namespace Cyvatec.Serializer.Abstraction.Model
 
         public byte[] ToBytes()
         {
-            var tab = new byte[2];
+            var tab = new byte[Size];
             // Uses and Cost must each be 0–15. Larger values lose bits or overlap each other.
             var temp = (byte)(Uses << 4);
             tab[0] = (byte)(temp | Cost);
