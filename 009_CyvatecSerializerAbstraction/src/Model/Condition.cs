@@ -67,9 +67,7 @@ namespace Cyvatec.Serializer.Abstraction.Model
         {
             byte[] tab = new byte[Size];
 
-            byte indice = 0;
-
-            tab[indice] = termeSize;
+            tab[0] = termeSize;
             // pad is the number of bytes the expression occupies, which is the same count
             // ParseExpression skips when reading.
             byte pad = Utils.Padding8(termeSize);
