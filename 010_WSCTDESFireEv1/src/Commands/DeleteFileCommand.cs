@@ -11,7 +11,7 @@ namespace WSCT.DESFireEv1.Commands
         public DeleteFileCommand(byte fileId)
             : base(0x90, 0xDF, 0x00, 0x00, 0x00)
         {
-            Udc = ((byte) fileId).ToByteArray();
+            Udc = fileId.ToByteArray();
         }
     }
 }

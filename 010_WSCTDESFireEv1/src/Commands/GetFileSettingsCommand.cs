@@ -11,7 +11,7 @@ namespace WSCT.DESFireEv1.Commands
         public GetFileSettingsCommand(byte fileId)
             : base(0x90, 0xF5, 0x00, 0x00, 0x00)
         {
-            Udc = ((byte) fileId).ToByteArray();
+            Udc = fileId.ToByteArray();
         }
     }
 }

@@ -30,8 +30,7 @@ namespace WSCT.DESFireEv1.Helpers
             {
                 while (e.MoveNext())
                 {
-                    var current = e.Current;
-                    list.Add(current);
+                    list.Add(e.Current);
                     count++;
                     if (count == chunkSize)
                     {

@@ -11,8 +11,8 @@ namespace WSCT.DESFireEv1.Helpers
         {
             // Clears the low bit of each byte; the sequence is enumerated twice by Concat, so an
             // 8-byte key yields 16 bytes.
-            var last = key.Select(b => (byte)(b & 0xFE));
-            return last.Concat(last).ToArray();
+            var parityCleared = key.Select(b => (byte)(b & 0xFE));
+            return parityCleared.Concat(parityCleared).ToArray();
         }
     }
 }
